@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EditorStaticBatching : MonoBehaviour
+{
+	void Awake()
+	{
+	}
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+
+[RequireComponent(typeof(CanvasPanelAnimation))]
+public class UI_LosePanel : MonoBehaviour
+{
+    CanvasPanelAnimation panelAnimation;
+
+    private void Awake()
+    {
+        panelAnimation = GetComponent<CanvasPanelAnimation>();
+        TimeManager.SetTimeScale(0);
+    }
+
+    void Start()
+    {
+        panelAnimation.FadeIn();
+    }
+
+    public void OnReviveButtonPressed()
+    {
+        Singleton<AudioController>.instance.Play("snd_button");
+
+        if (!panelAnimation.Interactable)
+            return;
+
+        if (PlayerCurrency.Money >= 300)
+        {
+            PlayerCurrency.ConsumeMoney(300);
+            Singleton<UserPreferences>.instance.Save();
+            GameActions.OnReviveUsed.Rise();
+            panelAnimation.FadeOut();
+        }
+        else
+        {
+            UI_IAPPanel.CrateIAPPanel();
+        }
+    }
+
+    public void OnBackToMenuButtonPressed()
+    {
+        Singleton<AudioController>.instance.Play("snd_button");
+        
+        TimeManager.ResetTimeScale();
+        GameActions.OnBackToMenu.Rise();
+    }
+
+    public void OnRestartButtonPressed()
+    {
+        Singleton<AudioController>.instance.Play("snd_button");
+        
+        TimeManager.ResetTimeScale();
+        GameActions.OnRestartLevel.Rise();
+    }
+    
+    private void OnDestroy()
+    {
+        TimeManager.ResetTimeScale();
+    }
+}
