@@ -9,7 +9,6 @@
  */
 using UnityEngine;
 using com.amazon.aatkit;
-using com.amazon.aatkit.demo.model;
 
 public class AdsController : Singleton<AdsController> {
     

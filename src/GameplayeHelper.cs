@@ -10,7 +10,7 @@ public class GameplayeHelper {
     }
 
     public static LevelData InitializeGameData(GameMode mode, int absoluteLevelID) {
-        LevelData data = GameModeDataManager.instance.GetGameModeData(GameMode.Standard).GetLevel(absoluteLevelID);
+        LevelData data = GameModeDataManager.instance.GetGameModeData(mode).GetLevel(absoluteLevelID);
         InitializeGameData(mode, data);
         return data;
     }

@@ -1,6 +1,7 @@
 /*
- * Withdraws consent: on start it clears the saved flag and saves, waits one second, opens the
- * consent panel again and starts its own hide animation, being destroyed when that animation ends.
+ * Withdraws consent: on start it clears the saved flag, saves and tells the ad SDK that consent is
+ * withheld, waits one second, opens the consent panel again and starts its own hide animation,
+ * being destroyed when that animation ends.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -30,6 +31,7 @@ public class RODOCancelConsentSucessfully : MonoBehaviour, IOnEndAnimation, IBac
     {
         userPreferences.playerData.RODOAccepted = false;
         userPreferences.Save();
+        Singleton<Globals>.instance.OnRodoConsentWithhold();
 
         yield return new WaitForSeconds(waitSeconds);
         

@@ -1,0 +1,85 @@
+// The host's part: sets the data folder, gives the engine stand-in the three scenes, loads LoadingScene and turns
+// typed commands into frames, clicks, touches, keys and contacts, printing what a player would see.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        if (args.Length > 0) Application.persistentDataPath = Path.GetFullPath(args[0]);
+        Directory.CreateDirectory(Application.persistentDataPath);
+        foreach (string scene in new[] { "LoadingScene", "MainMenu", "GameRoom" })
+            Host.SetScene(scene, Path.Combine(AppContext.BaseDirectory, "Scenes", scene + ".json"));
+        Host.Echo = true;
+        Host.LoadScene("LoadingScene");
+        Host.Run(3f);
+        string line;
+        while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#")) continue;
+            Console.WriteLine("> " + line.Trim());
+            try { Execute(words); }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) { Console.WriteLine("? " + e.Message); }
+        }
+    }
+
+    static void Execute(string[] words)
+    {
+        switch (words[0])
+        {
+            case "wait": Host.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); break;
+            case "click":
+                if (!Host.Click(words[1])) Console.WriteLine("(nothing to click: " + words[1] + ")");
+                Host.Frame();
+                break;
+            case "touch": Pointer(words, true); break;
+            case "drag": Pointer(words, true); break;
+            case "release": Pointer(words, false); break;
+            case "key": Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); Host.Frame(); break;
+            case "hit":
+                GameObject a = Host.Find(words[1]), b = Host.Find(words[2]);
+                if (a == null || b == null) { Console.WriteLine("(no object " + (a == null ? words[1] : words[2]) + ")"); break; }
+                if (Host.HasTrigger(a)) Host.Trigger(a, b);
+                else if (Host.HasTrigger(b)) Host.Trigger(b, a);
+                else Host.Collide(a, b, words.Length > 3 ? float.Parse(words[3], System.Globalization.CultureInfo.InvariantCulture) : (float?)null);
+                Host.Frame();
+                break;
+            case "screen": Screen(); break;
+            default: Console.WriteLine("? commands: wait S, click NAME, touch X Y, drag X Y, release X Y, key NAME, hit A B [SPEED], screen"); break;
+        }
+    }
+
+    static void Pointer(string[] words, bool down)
+    {
+        var world = new Vector3(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+        Camera camera = Camera.main;
+        Host.SetMouse(camera != null ? (Vector2)camera.WorldToScreenPoint(world) : (Vector2)world, down);
+        Host.Frame();
+    }
+
+    static void Screen()
+    {
+        Console.WriteLine("Scene: " + Host.ActiveScene + "   time scale " + Time.timeScale);
+        Console.WriteLine("Objects: " + string.Join(", ", Host.Roots().Where(r => r.activeSelf).Select(r => r.name)));
+        foreach (GameObject root in Host.Roots().ToList())
+        {
+            foreach (Text text in root.GetComponentsInChildren<Text>().Where(t => t.enabled && t.text != ""))
+                Console.WriteLine("  " + text.name + ": " + text.text.Replace("\n", "\\n"));
+            foreach (TMPro.TextMeshPro text in root.GetComponentsInChildren<TMPro.TextMeshPro>())
+                Console.WriteLine("  " + text.name + ": " + text.text);
+        }
+        Console.WriteLine("Buttons: " + string.Join(", ", Host.Roots().SelectMany(r => r.GetComponentsInChildren<Button>()).Where(b => b.enabled && b.interactable).Select(b => b.name)));
+        var hearts = UnityEngine.Object.FindObjectsOfType<UI_Heart>();
+        if (hearts.Length > 0)
+            Console.WriteLine("HUD: hearts " + hearts.Count(h => !h.IsUsed) + ", bullets " + UnityEngine.Object.FindObjectOfType<UI_BulletsList>()?.BulletsLeft);
+        var level = Host.Roots().FirstOrDefault(r => r.name.StartsWith("Level_"));
+        if (level != null)
+            Console.WriteLine("Level: " + string.Join(", ", level.GetComponentsInChildren<Transform>().Where(t => t.parent == level.transform).Select(t => t.name + " " + (Vector2)t.position))
+                + "   bullets in flight: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<BulletBehaviour>().Select(b => (Vector2)b.transform.position)));
+    }
+}

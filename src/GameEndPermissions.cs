@@ -1,0 +1,30 @@
+/*
+ * Runs after each finished game: counts it and, once the count has reached the first-ad level and
+ * then every showAdsFrequency games, shows an interstitial ad (unless ads were bought off or none
+ * is loaded) and counts it. The player data is saved either way.
+ */
+using UnityEngine;
+
+public static class GameEndPermissions
+{
+    public static void ShowSpecialPanel()
+    {
+        UserPreferences userPreferences = Singleton<UserPreferences>.instance;
+        PlayerData playerData = userPreferences.playerData;
+        Globals globals = Singleton<Globals>.instance;
+
+        playerData.completedGamesNumber++;
+
+        int gamesSinceFirstAd = playerData.completedGamesNumber - globals.showAdsFirstAppearAfterLevel;
+        if (gamesSinceFirstAd >= 0
+            && gamesSinceFirstAd % Mathf.Max(1, globals.showAdsFrequency) == 0
+            && !playerData.adsDisabled_IAP
+            && Singleton<AdsController>.instance.InterstitialAdLoaded)
+        {
+            Singleton<AdsController>.instance.ShowInterstitialAd();
+            playerData.displayedInterstitialAdsNumber++;
+        }
+
+        userPreferences.Save();
+    }
+}

@@ -1,0 +1,5 @@
+// A panel that the back key (BackManager) can close.
+public interface IBackAction
+{
+    void OnBackAction();
+}

@@ -1,0 +1,8 @@
+// State of a skin in the skins shop grid.
+public enum SkinGridElementState
+{
+    Locked,
+    LockedSelected,
+    Owned,
+    InUse
+}

@@ -1,0 +1,43 @@
+/*
+ * Holds the player's saved data: loaded on creation from the encrypted player file (a fresh
+ * PlayerData when there is none or it cannot be read) and written back by Save.
+ */
+using UnityEngine;
+
+public class UserPreferences : Singleton<UserPreferences>
+{
+    private const string PLAYER_DATA_FILE = "player_data";
+
+    public PlayerData playerData;
+
+    private void Awake()
+    {
+        Load();
+    }
+
+    private void Load()
+    {
+        playerData = null;
+        if (EncryptedFile.FileExists(PLAYER_DATA_FILE))
+        {
+            try
+            {
+                playerData = JsonUtility.FromJson<PlayerData>(EncryptedFile.ReadFile(PLAYER_DATA_FILE));
+            }
+            catch (System.Exception e)
+            {
+                Debug.LogError("Player data could not be read, starting anew: " + e.Message);
+            }
+        }
+
+        if (playerData == null)
+        {
+            playerData = new PlayerData();
+        }
+    }
+
+    public void Save()
+    {
+        EncryptedFile.WriteFile(PLAYER_DATA_FILE, JsonUtility.ToJson(playerData));
+    }
+}
