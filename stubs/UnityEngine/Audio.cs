@@ -6,8 +6,9 @@ namespace UnityEngine
     {
         private bool playing;
         private float startTime;
+        private AudioClip audioClip;
 
-        public AudioClip clip { get; set; }
+        public AudioClip clip { get { return audioClip; } set { if (value != audioClip) playing = false; audioClip = value; } }
         public bool loop { get; set; }
         public bool mute { get; set; }
         public float volume { get; set; } = 1f;
