@@ -8,7 +8,7 @@ using UnityEngine;
 public static class EncryptedFile
 {
     // DES key and IV: exactly 8 ASCII characters.
-    private const string KEY = "mR5h0tK3";
+    private const string KEY = "s4veF1le";
 
     private static string GetPath(string fileName)
     {

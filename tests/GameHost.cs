@@ -9,7 +9,7 @@ using Xunit;
 // Starts the game as the example does: a fresh data folder, the three scene files, LoadingScene first.
 public static class GameHost
 {
-    public static string Boot(string dataFolder = null, bool acceptConsent = false)
+    public static string Boot(string dataFolder = null, bool acceptConsent = false, float seconds = 3f)
     {
         Host.Reset();
         dataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
@@ -17,7 +17,7 @@ public static class GameHost
         foreach (string scene in new[] { "LoadingScene", "MainMenu", "GameRoom" })
             Host.SetScene(scene, Path.Combine(AppContext.BaseDirectory, "Scenes", scene + ".json"));
         Host.LoadScene("LoadingScene");
-        Host.Run(3f);
+        Host.Run(seconds);
         if (acceptConsent)
         {
             Host.Run(1f);
