@@ -5,13 +5,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType
-    {
-        easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
-        easeInQuart, easeOutQuart, easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint,
-        easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo,
-        linear, easeInBack, easeOutBack, easeInOutBack
-    }
+    public enum EaseType { linear, easeInOutQuad, easeInCubic, easeInQuint, easeOutQuint, easeOutBack }
 
     private float from, to, duration = 1f, delay, clock;
     private EaseType easeType = EaseType.linear;
@@ -88,42 +82,18 @@ public class iTween : MonoBehaviour
     }
 
     private static float In(float t, int p) { return MathF.Pow(t, p); }
-    private static float Out(float t, int p) { return 1f - MathF.Pow(1f - t, p); }
-    private static float InOut(float t, int p) { return t < 0.5f ? In(2f * t, p) / 2f : 1f - In(2f - 2f * t, p) / 2f; }
 
     /// <summary>The eased fraction (0..1, Back overshoots) of the time fraction t.</summary>
-    public static float Ease(EaseType type, float t)
+    private static float Ease(EaseType type, float t)
     {
-        const float s = 1.70158f, s2 = s * 1.525f;
+        const float s = 1.70158f;
         switch (type)
         {
-            case EaseType.easeInQuad: return In(t, 2);
-            case EaseType.easeOutQuad: return Out(t, 2);
-            case EaseType.easeInOutQuad: return InOut(t, 2);
+            case EaseType.easeInOutQuad: return t < 0.5f ? In(2f * t, 2) / 2f : 1f - In(2f - 2f * t, 2) / 2f;
             case EaseType.easeInCubic: return In(t, 3);
-            case EaseType.easeOutCubic: return Out(t, 3);
-            case EaseType.easeInOutCubic: return InOut(t, 3);
-            case EaseType.easeInQuart: return In(t, 4);
-            case EaseType.easeOutQuart: return Out(t, 4);
-            case EaseType.easeInOutQuart: return InOut(t, 4);
             case EaseType.easeInQuint: return In(t, 5);
-            case EaseType.easeOutQuint: return Out(t, 5);
-            case EaseType.easeInOutQuint: return InOut(t, 5);
-            case EaseType.easeInSine: return 1f - MathF.Cos(t * MathF.PI / 2f);
-            case EaseType.easeOutSine: return MathF.Sin(t * MathF.PI / 2f);
-            case EaseType.easeInOutSine: return (1f - MathF.Cos(t * MathF.PI)) / 2f;
-            case EaseType.easeInExpo: return t <= 0f ? 0f : MathF.Pow(2f, 10f * (t - 1f));
-            case EaseType.easeOutExpo: return t >= 1f ? 1f : 1f - MathF.Pow(2f, -10f * t);
-            case EaseType.easeInOutExpo:
-                if (t <= 0f || t >= 1f) return t <= 0f ? 0f : 1f;
-                return t < 0.5f ? MathF.Pow(2f, 20f * t - 10f) / 2f : 1f - MathF.Pow(2f, 10f - 20f * t) / 2f;
-            case EaseType.easeInBack: return t * t * ((s + 1f) * t - s);
+            case EaseType.easeOutQuint: return 1f - In(1f - t, 5);
             case EaseType.easeOutBack: t -= 1f; return t * t * ((s + 1f) * t + s) + 1f;
-            case EaseType.easeInOutBack:
-                t *= 2f;
-                if (t < 1f) return t * t * ((s2 + 1f) * t - s2) / 2f;
-                t -= 2f;
-                return (t * t * ((s2 + 1f) * t + s2) + 2f) / 2f;
             default: return t;
         }
     }
