@@ -14,6 +14,7 @@ public static class Program
         Directory.CreateDirectory(Application.persistentDataPath);
         foreach (string scene in new[] { "LoadingScene", "MainMenu", "GameRoom" })
             Host.SetScene(scene, Path.Combine(AppContext.BaseDirectory, "Scenes", scene + ".json"));
+        Application.systemLanguage = DeviceLanguage(System.Globalization.CultureInfo.CurrentUICulture);
         Host.Echo = true;
         Host.LoadScene("LoadingScene");
         Host.Run(3f);
@@ -26,6 +27,14 @@ public static class Program
             try { Execute(words); }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) { Console.WriteLine("? " + e.Message); }
         }
+    }
+
+    // The device's language: the user interface culture (LANG), English when none is set.
+    static SystemLanguage DeviceLanguage(System.Globalization.CultureInfo culture)
+    {
+        while (!culture.IsNeutralCulture && !culture.Equals(culture.Parent)) culture = culture.Parent;
+        if (culture.Name == "") return SystemLanguage.English;
+        return Enum.TryParse(culture.EnglishName, out SystemLanguage language) ? language : SystemLanguage.Unknown;
     }
 
     static void Execute(string[] words)

@@ -32,19 +32,11 @@ namespace UnityEngine
     public static class Application
     {
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-        // The device's language as Unity reads it: here the user interface culture (LANG), English when none is set.
-        public static SystemLanguage systemLanguage { get; set; } = DeviceLanguage(System.Globalization.CultureInfo.CurrentUICulture);
+        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static string persistentDataPath { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-data");
         public static int targetFrameRate { get; set; } = -1;
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
         public static void Quit() { Debug.Log("Application.Quit"); Host.QuitRequested = true; }
-
-        static SystemLanguage DeviceLanguage(System.Globalization.CultureInfo culture)
-        {
-            while (!culture.IsNeutralCulture && !culture.Equals(culture.Parent)) culture = culture.Parent;
-            if (culture.Name == "") return SystemLanguage.English;
-            return Enum.TryParse(culture.EnglishName, out SystemLanguage language) ? language : SystemLanguage.Unknown;
-        }
     }
 
     public static class Screen
