@@ -81,5 +81,9 @@ public static class Program
         if (level != null)
             Console.WriteLine("Level: " + string.Join(", ", level.GetComponentsInChildren<Transform>().Where(t => t.parent == level.transform).Select(t => t.name + " " + (Vector2)t.position))
                 + "   bullets in flight: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<BulletBehaviour>().Select(b => (Vector2)b.transform.position)));
+        foreach (PlatformBehaviour platform in UnityEngine.Object.FindObjectsOfType<PlatformBehaviour>())
+            Console.WriteLine("  " + platform.name + ": platform at " + (Vector2)platform.transform.Find("Platform").position);
+        foreach (UnityEngine.U2D.SpriteShapeController block in UnityEngine.Object.FindObjectsOfType<UnityEngine.U2D.SpriteShapeController>())
+            Console.WriteLine("  " + block.name + ": " + block.spriteShape.name + (block.GetComponent<Rigidbody2D>().simulated ? ", solid" : ", not solid"));
     }
 }
