@@ -233,13 +233,13 @@ public class GameController : MonoBehaviour {
     }
 
     public void OnReviveUsed() {
+        specialPanelVisible = false;
         if (EnemyController.ENEMIES_ALIVE <= 0) {
             FinishGame();
         } else {
             BulletBehaviour.DESTROY_BULLETS = false;
             InitializeGameRoom();
             GameActions.OnInputEnableChanged.Rise(true);
-            specialPanelVisible = false;
         }
     }
 
