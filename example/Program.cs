@@ -44,8 +44,8 @@ public static class Program
             case "hit":
                 GameObject a = Host.Find(words[1]), b = Host.Find(words[2]);
                 if (a == null || b == null) { Console.WriteLine("(no object " + (a == null ? words[1] : words[2]) + ")"); break; }
-                if (Host.HasTrigger(a)) Host.Trigger(a, b);
-                else if (Host.HasTrigger(b)) Host.Trigger(b, a);
+                if (words.Length < 4 && Host.HasTrigger(a)) Host.Trigger(a, b);
+                else if (words.Length < 4 && Host.HasTrigger(b)) Host.Trigger(b, a);
                 else Host.Collide(a, b, words.Length > 3 ? float.Parse(words[3], System.Globalization.CultureInfo.InvariantCulture) : (float?)null);
                 Host.Frame();
                 break;
