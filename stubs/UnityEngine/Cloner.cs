@@ -42,7 +42,6 @@ namespace UnityEngine
             to.localScale = from.localScale;
             to.sizeDelta = from.sizeDelta;
             to.offsetMax = from.offsetMax;
-            to.offsetMin = from.offsetMin;
             if (parent != null) clone.transform.SetParent(parent, false);
             foreach (Component component in source.components.Where(c => !(c is Transform) && !c.destroyed))
             {

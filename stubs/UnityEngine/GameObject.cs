@@ -56,7 +56,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                foreach (Type needed in new[] { req.m_Type0, req.m_Type1 })
                     if (needed != null && GetComponent(needed) == null) AddComponent(needed);
             if (type == typeof(Transform) || type == typeof(RectTransform)) return transform;
             var component = (Component)Activator.CreateInstance(type);

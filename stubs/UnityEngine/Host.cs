@@ -44,11 +44,11 @@ namespace UnityEngine
             Vector2 vb = b.GetComponentInParent<Rigidbody2D>()?.velocity ?? Vector2.zero;
             Vector2 relative = relativeSpeed.HasValue ? (va - vb).normalized * relativeSpeed.Value : va - vb;
             Vector2 normal = ((Vector2)(a.transform.position - b.transform.position)).normalized;
-            if (normal == Vector2.zero) normal = Vector2.up;
+            if (normal == Vector2.zero) normal = Vector3.up;
             if (relative == Vector2.zero && relativeSpeed.HasValue) relative = -normal * relativeSpeed.Value;
             Vector2 point = (a.transform.position + b.transform.position) / 2f;
-            Send(a, "OnCollisionEnter2D", new Collision2D { gameObject = b, collider = cb, otherCollider = ca, relativeVelocity = relative, contacts = new[] { new ContactPoint2D { point = point, normal = normal } } });
-            Send(b, "OnCollisionEnter2D", new Collision2D { gameObject = a, collider = ca, otherCollider = cb, relativeVelocity = -relative, contacts = new[] { new ContactPoint2D { point = point, normal = -normal } } });
+            Send(a, "OnCollisionEnter2D", new Collision2D { gameObject = b, collider = cb, relativeVelocity = relative, contacts = new[] { new ContactPoint2D { point = point, normal = normal } } });
+            Send(b, "OnCollisionEnter2D", new Collision2D { gameObject = a, collider = ca, relativeVelocity = -relative, contacts = new[] { new ContactPoint2D { point = point, normal = -normal } } });
         }
 
         // Trigger contact: the trigger's behaviours and the other object's behaviours each get the other collider.

@@ -41,18 +41,11 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
-        public Vector2 offset { get; set; }
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
     }
 
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = Vector2.one;
-    }
-
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius { get; set; } = 0.5f;
     }
 
     public struct JointAngleLimits2D
@@ -67,7 +60,6 @@ namespace UnityEngine
         public JointAngleLimits2D limits { get; set; }
         public Rigidbody2D connectedBody { get; set; }
         public Vector2 anchor { get; set; }
-        public Vector2 connectedAnchor { get; set; }
     }
 
     public struct ContactPoint2D
@@ -80,9 +72,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : gameObject.GetComponent<Rigidbody2D>();
-        public Transform transform => gameObject.transform;
         public Vector2 relativeVelocity { get; internal set; }
         public ContactPoint2D[] contacts { get; internal set; }
     }

@@ -15,13 +15,11 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; internal set; }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Host.Write(message?.ToString() ?? "Null"); }
-        public static void LogWarning(object message) { Host.Write("Warning: " + message); }
         public static void LogError(object message) { Host.Write("Error: " + message); }
     }
 

@@ -23,10 +23,8 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        private Vector3[] positions = new Vector3[2];
-        public int positionCount { get { return positions.Length; } set { Array.Resize(ref positions, value); } }
+        private readonly Vector3[] positions = new Vector3[2];
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public Vector3 GetPosition(int index) { return positions[index]; }
     }
 
     public class ParticleSystem : Component
@@ -65,7 +63,6 @@ namespace UnityEngine
     {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     [Serializable]

@@ -78,10 +78,7 @@ namespace UnityEngine
         }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)Cloner.Create(typeof(T)); }
-    }
+    public class ScriptableObject : Object { }
 
     public class TextAsset : Object
     {

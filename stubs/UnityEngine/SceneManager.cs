@@ -17,7 +17,6 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         public static void LoadScene(string sceneName) { World.PendingScene = sceneName; }
-        public static Scene GetActiveScene() { return new Scene { name = World.ActiveScene }; }
 
         internal static void RaiseLoaded(string previous, string name)
         {

@@ -121,7 +121,6 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutine(Coroutine co) { if (co != null) co.done = true; }
         internal static void StopCoroutines(MonoBehaviour owner) { foreach (var co in coroutines.Where(c => c.owner == (object)owner)) co.done = true; }
 
         static void Step(Coroutine co)
@@ -163,7 +162,6 @@ namespace UnityEngine
             Time.deltaTime = dt * Time.timeScale;
             Time.unscaledTime += dt;
             Time.time += Time.deltaTime;
-            Time.frameCount = frame;
             RunStarts();
             fixedTime += Time.deltaTime;
             while (Time.timeScale > 0f && fixedTime >= Time.fixedDeltaTime - 1e-5f)
