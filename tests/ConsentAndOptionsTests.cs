@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,15 +8,10 @@ public class ConsentAndOptionsTests
 {
     const string EnglishInfo = "We and our partners use data to show you ads.\nTap Agree to accept our privacy policy.";
 
-    // What Boot does, with the device language set after Reset; stops when MainMenu is loaded.
+    // Boots with that device language and stops when MainMenu is loaded.
     static void Start(SystemLanguage language)
     {
-        Host.Reset();
-        Application.systemLanguage = language;
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-        foreach (string scene in new[] { "LoadingScene", "MainMenu", "GameRoom" })
-            Host.SetScene(scene, Path.Combine(AppContext.BaseDirectory, "Scenes", scene + ".json"));
-        Host.LoadScene("LoadingScene");
+        Boot(seconds: 0f, language: language);
         while (Host.ActiveScene != "MainMenu") Host.Frame();
     }
 

@@ -9,9 +9,10 @@ using Xunit;
 // Starts the game as the example does: a fresh data folder, the three scene files, LoadingScene first.
 public static class GameHost
 {
-    public static string Boot(string dataFolder = null, bool acceptConsent = false, float seconds = 3f)
+    public static string Boot(string dataFolder = null, bool acceptConsent = false, float seconds = 3f, SystemLanguage language = SystemLanguage.English)
     {
         Host.Reset();
+        Application.systemLanguage = language;
         dataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Application.persistentDataPath = dataFolder;
         foreach (string scene in new[] { "LoadingScene", "MainMenu", "GameRoom" })

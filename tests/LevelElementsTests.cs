@@ -7,10 +7,8 @@ public class LevelElementsTests
 {
     static void Level(GameMode mode, int id)
     {
-        GameHost.Boot();
-        GameplayeHelper.InitializeGameData(mode, id);
-        LoadingCanvasController.LoadScene("GameRoom");
-        Host.Run(2f);
+        PlayTests.Play(mode, id);
+        Host.Run(0.5f);
         Assert.NotNull(F("Level_" + id + "(Clone)"));
         Host.Log.Clear();
     }
