@@ -58,7 +58,7 @@ public class EnemyController : MonoBehaviour
         ENEMIES_ALIVE--;
         GameActions.OnEnemyDie.Rise();
 
-        int dieSoundID = Random.Range(1, Singleton<AudioController>.instance.CalculateSoundCount("snd_death_enemy_"));
+        int dieSoundID = Random.Range(1, Singleton<AudioController>.instance.CalculateSoundCount("snd_death_enemy_") + 1);
         Singleton<AudioController>.instance.Play("snd_death_enemy_" + dieSoundID);
     }
 

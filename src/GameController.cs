@@ -129,7 +129,7 @@ public class GameController : MonoBehaviour {
         specialPanelVisible = true;
         endPanelsFactory.CreateLosePanel(EndPanelsFactory.LoseType.NoLifes);
 
-        int deathAudio = Random.Range(1, AudioController.instance.CalculateSoundCount("snd_death_good_guy_"));
+        int deathAudio = Random.Range(1, AudioController.instance.CalculateSoundCount("snd_death_good_guy_") + 1);
         AudioController.instance.Play("snd_death_good_guy_" + deathAudio);
         AudioController.instance.Play("snd_lose");
 

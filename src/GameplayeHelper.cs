@@ -50,7 +50,7 @@ public class GameplayeHelper {
     }
 
     public static bool IsFirstEnter(LevelData unlockedLevel) {
-        GameModeProgress modeProgress = GameProgress.instance.GetProgress(GameMode.Standard);
+        GameModeProgress modeProgress = GameProgress.instance.GetProgress(Globals.instance.gameData.Mode);
         LevelProgress levelProgress = modeProgress.GetLevelStatus(unlockedLevel.absoluteLevelId);
         LevelProgress nextLevelProgress = modeProgress.GetLevelStatus(unlockedLevel.absoluteLevelId + 1);
         return levelProgress == null || levelProgress.levelScore == 0 || nextLevelProgress == null || nextLevelProgress.isLocked;

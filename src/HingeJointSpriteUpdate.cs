@@ -13,6 +13,7 @@ public class HingeJointSpriteUpdate : MonoBehaviour
     void OnValidate()
     {
         CheckIfJointSpriteAvailable();
+        UpdateJointSpritePosition();
     }
 
     private void UpdateJointSpritePosition()

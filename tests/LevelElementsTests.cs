@@ -179,11 +179,11 @@ public class LevelElementsTests
     {
         Level(GameMode.Standard, 3);
         GameObject hinge = F("HingeMetal1");
-        Assert.Equal(0, hinge.transform.childCount);
-        hinge.SendMessage("OnValidate");
+        hinge.transform.rotation = Quaternion.Euler(0, 0, 90);
+        F("HingeMetal1/JointSprite").transform.position = Vector3.zero;
         hinge.SendMessage("OnValidate");
         Assert.Equal(1, hinge.transform.childCount);
-        Assert.Equal("JointSprite(Clone)", hinge.transform.GetChild(0).name);
+        Assert.True(Near(new Vector2(-1, 7), F("HingeMetal1/JointSprite").transform.position));
         Assert.Null(F("Explosion(Clone)"));
         Host.PressKey(KeyCode.A);
         Host.Frame();

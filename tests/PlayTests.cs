@@ -198,16 +198,16 @@ public class PlayTests
     [InlineData(300, true)]
     public void Revive(int money, bool enemyDead)
     {
-        Play(GameMode.Hostage, 1);
+        Play();
         Shoot();
-        Host.Collide(Host.Find("Hostage1"), Wall(), 5);
+        for (int i = 0; i < 3; i++, Host.Run(1.1f)) Host.Find("Character").GetComponent<Explodable>().OnExplosion();
         if (enemyDead) Host.Collide(Host.Find("Enemy1"), Wall(), 5);
         Host.Run(2.1f);
         Player.money = money;
         Click("ReviveBtn");
         Host.Run(0.6f);
         Assert.Equal(money < 300, Host.Find("UI_IAPPanel(Clone)") != null);
-        Assert.Equal(money < 300, Host.Find("LosePanel_HostageDead(Clone)") != null);
+        Assert.Equal(money < 300, Host.Find("LosePanel_NoLifes(Clone)") != null);
         if (money < 300) return;
         Assert.Contains("\"money\":0", EncryptedFile.ReadFile("player_data"));
         Assert.Equal(1f, Time.timeScale);

@@ -29,6 +29,17 @@ public class RulesTests
         Assert.Equal(coins, GameplayeHelper.GetWonMoney(starsBefore, stars));
     }
 
+    [Fact]
+    public void HostagePapersOnFirstEntryNotAfterItIsWon()
+    {
+        GameHost.Boot();
+        GameProgress.instance.SetProgress(GameMode.Standard, 1, 3);
+        LevelData first = GameplayeHelper.InitializeGameData(GameMode.Hostage, 1);
+        Assert.True(GameplayeHelper.NeedShowPapers(first));
+        GameProgress.instance.SetProgress(GameMode.Hostage, 1, 3);
+        Assert.False(GameplayeHelper.NeedShowPapers(first));
+    }
+
     [Theory]
     [InlineData(false, 20)]
     [InlineData(true, 3)]
