@@ -59,7 +59,8 @@ public static class Program
                 Host.Frame();
                 break;
             case "screen": Screen(); break;
-            default: Console.WriteLine("? commands: wait S, click NAME, touch X Y, drag X Y, release X Y, key NAME, hit A B [SPEED], screen"); break;
+            case "look": Look(words[1]); break;
+            default: Console.WriteLine("? commands: wait S, click NAME, touch X Y, drag X Y, release X Y, key NAME, hit A B [SPEED], screen, look NAME"); break;
         }
     }
 
@@ -82,7 +83,7 @@ public static class Program
             foreach (TMPro.TextMeshPro text in root.GetComponentsInChildren<TMPro.TextMeshPro>())
                 Console.WriteLine("  " + text.name + ": " + text.text);
         }
-        Console.WriteLine("Buttons: " + string.Join(", ", Host.Roots().SelectMany(r => r.GetComponentsInChildren<Button>()).Where(b => b.enabled && b.interactable).Select(b => b.name)));
+        Console.WriteLine("Buttons: " + string.Join(", ", Host.Roots().SelectMany(r => r.GetComponentsInChildren<Button>()).Where(b => b.enabled && b.IsInteractable()).Select(b => b.name)));
         var hearts = UnityEngine.Object.FindObjectsOfType<UI_Heart>();
         if (hearts.Length > 0)
             Console.WriteLine("HUD: hearts " + hearts.Count(h => !h.IsUsed) + ", bullets " + UnityEngine.Object.FindObjectOfType<UI_BulletsList>()?.BulletsLeft);
@@ -94,5 +95,26 @@ public static class Program
             Console.WriteLine("  " + platform.name + ": platform at " + (Vector2)platform.transform.Find("Platform").position);
         foreach (UnityEngine.U2D.SpriteShapeController block in UnityEngine.Object.FindObjectsOfType<UnityEngine.U2D.SpriteShapeController>())
             Console.WriteLine("  " + block.name + ": " + block.spriteShape.name + (block.GetComponent<Rigidbody2D>().simulated ? ", solid" : ", not solid"));
+    }
+
+    // One line for the object and each of its children: active or not, position, angle, sprite, line and sound.
+    static void Look(string name)
+    {
+        GameObject target = Host.Find(name);
+        if (target == null) { Console.WriteLine("(no object " + name + ")"); return; }
+        foreach (Transform t in target.GetComponentsInChildren<Transform>(true))
+        {
+            string line = "  " + t.name + (t.gameObject.activeInHierarchy ? " active" : " inactive") + " at " + (Vector2)t.position
+                + " angle " + t.eulerAngles.z.ToString("F0", System.Globalization.CultureInfo.InvariantCulture);
+            Sprite sprite = t.GetComponent<Image>()?.sprite ?? t.GetComponent<SpriteRenderer>()?.sprite;
+            if (sprite != null) line += ", sprite " + sprite.name;
+            LineRenderer aimLine = t.GetComponent<LineRenderer>();
+            if (aimLine != null) line += ", line " + (aimLine.enabled ? "on" : "off");
+            AudioSource audio = t.GetComponent<AudioSource>();
+            if (audio != null)
+                line += ", audio " + audio.clip?.name + " volume " + audio.volume.ToString("F2", System.Globalization.CultureInfo.InvariantCulture)
+                    + (audio.isPlaying ? " playing" : " stopped") + (t.GetComponent<AudioLowPassFilter>()?.enabled == true ? ", low-pass on" : "");
+            Console.WriteLine(line);
+        }
     }
 }

@@ -85,11 +85,11 @@ namespace UnityEngine
                 .Where(o => o.name == parts[0] && o.activeInHierarchy).Skip(index - 1).FirstOrDefault();
         }
 
-        // Clicks the button on the named object; a disabled, not interactable or inactive button does not click.
+        // Clicks the button on the named object; a disabled, not interactable (or under a group that is not) or inactive button does not click.
         public static bool Click(string name)
         {
             Button button = Find(name)?.GetComponent<Button>();
-            if (button == null || !button.enabled || !button.interactable) return false;
+            if (button == null || !button.enabled || !button.IsInteractable()) return false;
             button.onClick.Invoke();
             return true;
         }

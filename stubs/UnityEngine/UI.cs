@@ -25,6 +25,14 @@ namespace UnityEngine.UI
 
         public bool interactable { get; set; } = true;
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+
+        // As in the engine: not interactable while a CanvasGroup on it or on a parent is not.
+        public bool IsInteractable()
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+                if (t.GetComponent<CanvasGroup>() is CanvasGroup group && !group.interactable) return false;
+            return interactable;
+        }
     }
 
     public class CanvasScaler : Behaviour
