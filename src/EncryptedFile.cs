@@ -21,13 +21,8 @@ public static class EncryptedFile
         File.WriteAllText(GetPath(fileName), DES.EncryptToBase64(text, KEY));
     }
 
-    /// <summary>The decrypted text, or "" when the file does not exist.</summary>
     public static string ReadFile(string fileName)
     {
-        if (!FileExists(fileName))
-        {
-            return "";
-        }
         return DES.DecryptFromBase64(File.ReadAllText(GetPath(fileName)), KEY);
     }
 

@@ -1,22 +1,21 @@
-// Small helpers the game calls as extension methods.
+/*
+ * Small helpers the game calls as extension methods.
+ */
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class ExtensionMethods
 {
-    /// <summary>A random element, or default for an empty list.</summary>
     public static T GetRandom<T>(this List<T> list)
     {
-        return list.Count == 0 ? default(T) : list[Random.Range(0, list.Count)];
+        return list[Random.Range(0, list.Count)];
     }
 
-    /// <summary>Maps a 0..1 value onto min..max (0 gives min, 1 gives max), unclamped.</summary>
     public static float NormalizeFrom01(this float value, float min, float max)
     {
         return min + value * (max - min);
     }
 
-    /// <summary>The nearest descendant named name (breadth first); null when none.</summary>
     public static Transform FindDeepChild(this Transform parent, string name)
     {
         Queue<Transform> queue = new Queue<Transform>();

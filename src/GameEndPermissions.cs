@@ -3,8 +3,6 @@
  * then every showAdsFrequency games, shows an interstitial ad (unless ads were bought off or none
  * is loaded) and counts it. The player data is saved either way.
  */
-using UnityEngine;
-
 public static class GameEndPermissions
 {
     public static void ShowSpecialPanel()
@@ -17,7 +15,7 @@ public static class GameEndPermissions
 
         int gamesSinceFirstAd = playerData.completedGamesNumber - globals.showAdsFirstAppearAfterLevel;
         if (gamesSinceFirstAd >= 0
-            && gamesSinceFirstAd % Mathf.Max(1, globals.showAdsFrequency) == 0
+            && gamesSinceFirstAd % globals.showAdsFrequency == 0
             && !playerData.adsDisabled_IAP
             && Singleton<AdsController>.instance.InterstitialAdLoaded)
         {

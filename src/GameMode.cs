@@ -1,4 +1,6 @@
-// Game modes; Non comes first so that unset game data reads as no mode.
+/*
+ * Game modes; Non comes first so that unset game data reads as no mode.
+ */
 public enum GameMode
 {
     Non,

@@ -1,9 +1,10 @@
-// Finds a component on a descendant with a given name.
+/*
+ * Finds a component on a descendant with a given name.
+ */
 using UnityEngine;
 
 public static class GetComponentFromChild
 {
-    /// <summary>The T on the nearest descendant named childName, or null.</summary>
     public static T GetComponentFromNamedChild<T>(GameObject parent, string childName) where T : Component
     {
         Transform child = parent.transform.FindDeepChild(childName);

@@ -1,4 +1,6 @@
-// A product of the in-app shop: its store id and type, and what buying it gives.
+/*
+ * A product of the in-app shop: its store id and type, and what buying it gives.
+ */
 using UnityEngine.Purchasing;
 
 public interface IAPProduct

@@ -1,4 +1,6 @@
-// A panel that the back key (BackManager) can close.
+/*
+ * A panel that the back key (BackManager) can close.
+ */
 public interface IBackAction
 {
     void OnBackAction();

@@ -11,14 +11,7 @@ namespace LevelsFactory
 
         public static GameObject SpawnLevel(GameMode mode, int absoluteLevelId)
         {
-            string path = LEVELS_PATH + mode + "/Level_" + absoluteLevelId;
-            GameObject levelPrefab = Resources.Load<GameObject>(path);
-            if (levelPrefab == null)
-            {
-                Debug.LogError("Level not found: " + path);
-                return null;
-            }
-            return Object.Instantiate(levelPrefab);
+            return Object.Instantiate(Resources.Load<GameObject>(LEVELS_PATH + mode + "/Level_" + absoluteLevelId));
         }
     }
 }

@@ -1,4 +1,6 @@
-// State of a skin in the skins shop grid.
+/*
+ * State of a skin in the skins shop grid.
+ */
 public enum SkinGridElementState
 {
     Locked,

@@ -26,11 +26,7 @@ public class SoundController : MonoBehaviour
             return;
         }
 
-        AudioSource audioSource = GetComponent<AudioSource>();
-        if (audioSource != null)
-        {
-            audioSource.Stop();
-        }
+        GetComponent<AudioSource>().Stop();
     }
 
     private void OnDestroy()

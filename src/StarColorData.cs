@@ -1,4 +1,6 @@
-// The win panel's star hole and shadow colours for a number of stars.
+/*
+ * The win panel's star hole and shadow colours for a number of stars.
+ */
 using UnityEngine;
 
 [System.Serializable]

@@ -1,6 +1,6 @@
 /*
  * Holds the player's saved data: loaded on creation from the encrypted player file (a fresh
- * PlayerData when there is none or it cannot be read) and written back by Save.
+ * PlayerData when there is none) and written back by Save.
  */
 using UnityEngine;
 
@@ -20,14 +20,7 @@ public class UserPreferences : Singleton<UserPreferences>
         playerData = null;
         if (EncryptedFile.FileExists(PLAYER_DATA_FILE))
         {
-            try
-            {
-                playerData = JsonUtility.FromJson<PlayerData>(EncryptedFile.ReadFile(PLAYER_DATA_FILE));
-            }
-            catch (System.Exception e)
-            {
-                Debug.LogError("Player data could not be read, starting anew: " + e.Message);
-            }
+            playerData = JsonUtility.FromJson<PlayerData>(EncryptedFile.ReadFile(PLAYER_DATA_FILE));
         }
 
         if (playerData == null)

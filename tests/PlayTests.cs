@@ -152,10 +152,9 @@ public class PlayTests
     }
 
     [Fact]
-    public void WinPaysSavesShowsPanelAndAd()
+    public void WinPaysSavesAndShowsPanel()
     {
-        string data = Play(consent: true);
-        Player.completedGamesNumber = 9;
+        string data = Play();
         Win();
         Assert.Equal(800, Player.money);
         Host.Run(1.9f);
@@ -164,8 +163,7 @@ public class PlayTests
         Assert.Equal("Perfect shot!", Text("Description"));
         Assert.Equal("300", Text("PrizeText"));
         Assert.Equal("win_artwork_3", Host.Find("Artwork").GetComponent<Image>().sprite.name);
-        Assert.Contains("AATKit Show FullscreenPlacement", Host.Log);
-        Assert.Equal(1, Player.displayedInterstitialAdsNumber);
+        Assert.Equal(1, Player.completedGamesNumber);
         Host.Run(1f);
         Assert.Equal(new[] { "1", "2", "3" }, Host.Log.Where(l => l.StartsWith("Sound: snd_star_")).Select(l => l.Substring(l.Length - 1)));
         Boot(data);

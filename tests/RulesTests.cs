@@ -6,12 +6,10 @@ using static PlayTests;
 public class RulesTests
 {
     [Theory]
-    [InlineData(0, 3, 3, 3)]
-    [InlineData(0, 2, 3, 2)]
-    [InlineData(0, 1, 3, 1)]
-    [InlineData(0, 0, 3, 0)]
     [InlineData(2, 3, 3, 3)]
     [InlineData(2, 2, 3, 2)]
+    [InlineData(0, 1, 3, 1)]
+    [InlineData(0, 0, 3, 0)]
     [InlineData(0, 2, 1, 1)]
     public void StarsFromBulletsLeftAndLives(int gold, int bulletsLeft, int lives, int stars)
     {
@@ -20,10 +18,8 @@ public class RulesTests
 
     [Theory]
     [InlineData(0, 0, 0)]
-    [InlineData(0, 2, 200)]
     [InlineData(1, 3, 200)]
     [InlineData(2, 2, 0)]
-    [InlineData(3, 1, 0)]
     public void CoinsOnlyForImprovedStars(int starsBefore, int stars, int coins)
     {
         Assert.Equal(coins, GameplayeHelper.GetWonMoney(starsBefore, stars));

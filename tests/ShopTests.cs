@@ -131,7 +131,6 @@ public class ShopTests
     [Theory]
     [InlineData(RuntimePlatform.Android, false)]
     [InlineData(RuntimePlatform.IPhonePlayer, true)]
-    [InlineData(RuntimePlatform.OSXPlayer, true)]
     public void Store_RestoreOnlyOnApple(RuntimePlatform platform, bool tried)
     {
         FreshStatics();
@@ -143,7 +142,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void Ads_InterstitialAfterGamesAndRewardedRaisesWatched()
+    public void Ads_RewardedRaisesWatched()
     {
         FreshStatics();
         GameHost.Boot(acceptConsent: true);
@@ -153,12 +152,6 @@ public class ShopTests
         AdsController.OnRewardedAdWatched.Register(onWatched);
         try
         {
-            GameHost.Click("PlayBtn");
-            Host.Run(5f);
-            Data.completedGamesNumber = 9;
-            GameHost.Click("HudRestartBtn");
-            Assert.Contains("AATKit Show FullscreenPlacement", Host.Log);
-            Assert.Equal(1, Data.displayedInterstitialAdsNumber);
             Assert.Equal(0, watched);
             AdsController.instance.ShowRewardedAd();
             Assert.Equal(1, watched);

@@ -52,13 +52,12 @@ namespace UnityEngine
         }
 
         // Trigger contact: the trigger's behaviours and the other object's behaviours each get the other collider.
-        public static void Trigger(GameObject trigger, GameObject other, bool exit = false)
+        public static void Trigger(GameObject trigger, GameObject other)
         {
             Collider2D ct = Colliders(trigger).FirstOrDefault(c => c.isTrigger), co = Colliders(other).FirstOrDefault();
             if (ct == null || co == null) return;
-            string message = exit ? "OnTriggerExit2D" : "OnTriggerEnter2D";
-            Send(trigger, message, co);
-            Send(other, message, ct);
+            Send(trigger, "OnTriggerEnter2D", co);
+            Send(other, "OnTriggerEnter2D", ct);
         }
 
         public static bool HasTrigger(GameObject go) { return Colliders(go).Any(c => c.isTrigger); }

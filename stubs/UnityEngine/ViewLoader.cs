@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's prefab, asset and scene deserialization. A view (.prefab) is plain JSON for a
-// GameObject tree: {"name","layer","tag","active","pos","rot","scale","components":[{"type":T, field: value}],"children":[..]};
+// GameObject tree: {"name","layer","tag","active","pos","rot" (degrees),"components":[{"type":T, field: value}],"children":[..]};
 // a child {"view":path,"set":{"childPath:Type":{field: value}}} is an instance of another view with overrides.
 // Values: numbers, strings, bools, enums by name, vectors/colours as arrays, lists, [Serializable] objects,
 // "@path" = resource, "#A/B" = object in the same file ("#" = root; in a scene file the first name is a root),
@@ -123,13 +123,7 @@ namespace UnityEngine
             if (e.TryGetProperty("active", out JsonElement active)) go.SetActive(active.GetBoolean());
             if (parent != null) go.transform.SetParent(parent, false);
             if (e.TryGetProperty("pos", out JsonElement pos)) go.transform.localPosition = (Vector3)Convert(pos, typeof(Vector3), ctx);
-            if (e.TryGetProperty("rot", out JsonElement rot))
-                go.transform.localRotation = rot.ValueKind == JsonValueKind.Number ? Quaternion.Euler(0, 0, rot.GetSingle()) : Quaternion.Euler((Vector3)Convert(rot, typeof(Vector3), ctx));
-            if (e.TryGetProperty("scale", out JsonElement scale))
-            {
-                var s = (Vector3)Convert(scale, typeof(Vector3), ctx);
-                go.transform.localScale = new Vector3(s.x, s.y, scale.GetArrayLength() > 2 ? s.z : 1f);
-            }
+            if (e.TryGetProperty("rot", out JsonElement rot)) go.transform.localRotation = Quaternion.Euler(0, 0, rot.GetSingle());
             if (e.TryGetProperty("children", out JsonElement children))
                 foreach (JsonElement child in children.EnumerateArray()) Build(child, go.transform, ctx, "GameObject");
             return go;
@@ -193,23 +187,13 @@ namespace UnityEngine
             if (t == typeof(string)) return v.GetString();
             if (t == typeof(bool)) return v.GetBoolean();
             if (t.IsPrimitive) return System.Convert.ChangeType(v.GetDouble(), t);
-            if (t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Color) || t == typeof(Color32) || t == typeof(Quaternion))
+            if (t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Color))
             {
-                float[] n = v.ValueKind == JsonValueKind.Array ? v.EnumerateArray().Select(x => x.GetSingle()).ToArray()
-                    : new[] { "x", "y", "z", "w" }.Concat(new[] { "r", "g", "b", "a" }).Where(k => v.TryGetProperty(k, out _)).Select(k => v.GetProperty(k).GetSingle()).ToArray();
+                float[] n = v.EnumerateArray().Select(x => x.GetSingle()).ToArray();
                 float Get(int i, float d) { return i < n.Length ? n[i] : d; }
                 if (t == typeof(Vector2)) return new Vector2(Get(0, 0), Get(1, 0));
                 if (t == typeof(Vector3)) return new Vector3(Get(0, 0), Get(1, 0), Get(2, 0));
-                if (t == typeof(Color)) return new Color(Get(0, 0), Get(1, 0), Get(2, 0), Get(3, 1));
-                if (t == typeof(Color32)) return new Color32((byte)Get(0, 0), (byte)Get(1, 0), (byte)Get(2, 0), (byte)Get(3, 255));
-                return new Quaternion(Get(0, 0), Get(1, 0), Get(2, 0), Get(3, 1));
-            }
-            if (t.IsArray)
-            {
-                var items = v.EnumerateArray().Select(x => Convert(x, t.GetElementType(), ctx)).ToArray();
-                var array = Array.CreateInstance(t.GetElementType(), items.Length);
-                for (int i = 0; i < items.Length; i++) array.SetValue(items[i], i);
-                return array;
+                return new Color(Get(0, 0), Get(1, 0), Get(2, 0), Get(3, 1));
             }
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {

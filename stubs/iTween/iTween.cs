@@ -19,10 +19,6 @@ public class iTween : MonoBehaviour
         {
             table[args[i].ToString().ToLowerInvariant()] = args[i + 1];
         }
-        if (args.Length % 2 != 0)
-        {
-            Debug.LogError("iTween.Hash: odd number of arguments");
-        }
         return table;
     }
 
