@@ -1,6 +1,7 @@
 // The host's part: sets the data folder, gives the engine stand-in the three scenes, loads LoadingScene and turns
 // typed commands into frames, clicks, touches, keys and contacts, printing what a player would see.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -41,7 +42,7 @@ public static class Program
     {
         switch (words[0])
         {
-            case "wait": Host.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); break;
+            case "wait": Host.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
             case "click":
                 if (!Host.Click(words[1])) Console.WriteLine("(nothing to click: " + words[1] + ")");
                 Host.Frame();
@@ -55,7 +56,7 @@ public static class Program
                 if (a == null || b == null) { Console.WriteLine("(no object " + (a == null ? words[1] : words[2]) + ")"); break; }
                 if (words.Length < 4 && Host.HasTrigger(a)) Host.Trigger(a, b);
                 else if (words.Length < 4 && Host.HasTrigger(b)) Host.Trigger(b, a);
-                else Host.Collide(a, b, words.Length > 3 ? float.Parse(words[3], System.Globalization.CultureInfo.InvariantCulture) : (float?)null);
+                else Host.Collide(a, b, words.Length > 3 ? float.Parse(words[3], CultureInfo.InvariantCulture) : (float?)null);
                 Host.Frame();
                 break;
             case "screen": Screen(); break;
@@ -66,7 +67,7 @@ public static class Program
 
     static void Pointer(string[] words, bool down)
     {
-        var world = new Vector3(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+        var world = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
         Camera camera = Camera.main;
         Host.SetMouse(camera != null ? (Vector2)camera.WorldToScreenPoint(world) : (Vector2)world, down);
         Host.Frame();
@@ -105,14 +106,14 @@ public static class Program
         foreach (Transform t in target.GetComponentsInChildren<Transform>(true))
         {
             string line = "  " + t.name + (t.gameObject.activeInHierarchy ? " active" : " inactive") + " at " + (Vector2)t.position
-                + " angle " + t.eulerAngles.z.ToString("F0", System.Globalization.CultureInfo.InvariantCulture);
+                + " angle " + t.eulerAngles.z.ToString("F0", CultureInfo.InvariantCulture);
             Sprite sprite = t.GetComponent<Image>()?.sprite ?? t.GetComponent<SpriteRenderer>()?.sprite;
             if (sprite != null) line += ", sprite " + sprite.name;
             LineRenderer aimLine = t.GetComponent<LineRenderer>();
             if (aimLine != null) line += ", line " + (aimLine.enabled ? "on" : "off");
             AudioSource audio = t.GetComponent<AudioSource>();
             if (audio != null)
-                line += ", audio " + audio.clip?.name + " volume " + audio.volume.ToString("F2", System.Globalization.CultureInfo.InvariantCulture)
+                line += ", audio " + audio.clip?.name + " volume " + audio.volume.ToString("F2", CultureInfo.InvariantCulture)
                     + (audio.isPlaying ? " playing" : " stopped") + (t.GetComponent<AudioLowPassFilter>()?.enabled == true ? ", low-pass on" : "");
             Console.WriteLine(line);
         }

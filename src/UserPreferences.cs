@@ -17,13 +17,11 @@ public class UserPreferences : Singleton<UserPreferences>
 
     private void Load()
     {
-        playerData = null;
         if (EncryptedFile.FileExists(PLAYER_DATA_FILE))
         {
             playerData = JsonUtility.FromJson<PlayerData>(EncryptedFile.ReadFile(PLAYER_DATA_FILE));
         }
-
-        if (playerData == null)
+        else
         {
             playerData = new PlayerData();
         }

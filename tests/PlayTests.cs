@@ -12,9 +12,9 @@ public class PlayTests
     internal static int Bullets => Game.GameRoomUI.Bullets.BulletsLeft;
 
     // Starts a level as the picker does: game data, then GameRoom through the loading canvas.
-    internal static string Play(GameMode mode = GameMode.Standard, int level = 2, bool consent = false)
+    internal static string Play(GameMode mode = GameMode.Standard, int level = 2)
     {
-        string data = Boot(acceptConsent: consent);
+        string data = Boot();
         GameplayeHelper.InitializeGameData(mode, level);
         LoadingCanvasController.LoadScene("GameRoom");
         Host.Run(1.5f);

@@ -80,7 +80,7 @@ namespace UnityEngine
             string[] parts = name.Split('#');
             int index = parts.Length > 1 && int.TryParse(parts[1], out int k) ? k : 1;
             if (parts[0].Contains("/")) return GameObject.Find(parts[0]);
-            return World.Objects().Where(o => o.transform.parent == null).SelectMany(r => r.Tree())
+            return Roots().SelectMany(r => r.Tree())
                 .Where(o => o.name == parts[0] && o.activeInHierarchy).Skip(index - 1).FirstOrDefault();
         }
 

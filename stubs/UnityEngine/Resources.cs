@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        static readonly string[] extensions = { ".prefab", ".asset", ".png", ".wav", ".txt", ".json" };
+        static readonly string[] extensions = { ".prefab", ".asset", ".png", ".wav", ".txt" };
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
 

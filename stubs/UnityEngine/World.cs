@@ -32,9 +32,9 @@ namespace UnityEngine
                 .Where(c => !c.destroyed && type.IsInstanceOfType(c));
         }
 
-        internal static void Activate(GameObject root)
+        internal static void Activate(params GameObject[] roots)
         {
-            var tree = root.Tree().ToList();
+            var tree = roots.SelectMany(r => r.Tree()).ToList();
             foreach (GameObject go in tree) { go.isLive = true; Register(go); }
             foreach (GameObject go in tree) WakeObject(go);
         }
@@ -262,9 +262,7 @@ namespace UnityEngine
             }
             foreach (GameObject go in Objects().Where(o => o.transform.parent == null && !o.keepOnLoad)) DestroyNow(go);
             string previous = ActiveScene;
-            List<GameObject> roots = ViewLoader.LoadScene(file);
-            foreach (GameObject root in roots) foreach (GameObject go in root.Tree()) { go.isLive = true; Register(go); }
-            foreach (GameObject root in roots) foreach (GameObject go in root.Tree().ToList()) WakeObject(go);
+            Activate(ViewLoader.LoadScene(file).ToArray());
             ActiveScene = name;
             SceneManagement.SceneManager.RaiseLoaded(previous, name);
         }
