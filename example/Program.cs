@@ -52,16 +52,18 @@ public static class Program
             case "release": Pointer(words, false); break;
             case "key": Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); Host.Frame(); break;
             case "hit":
+            case "leave":
                 GameObject a = Host.Find(words[1]), b = Host.Find(words[2]);
                 if (a == null || b == null) { Console.WriteLine("(no object " + (a == null ? words[1] : words[2]) + ")"); break; }
-                if (words.Length < 4 && Host.HasTrigger(a)) Host.Trigger(a, b);
-                else if (words.Length < 4 && Host.HasTrigger(b)) Host.Trigger(b, a);
-                else Host.Collide(a, b, words.Length > 3 ? float.Parse(words[3], CultureInfo.InvariantCulture) : (float?)null);
+                bool leave = words[0] == "leave";
+                if (words.Length < 4 && Host.HasTrigger(a)) Host.Trigger(a, b, leave);
+                else if (words.Length < 4 && Host.HasTrigger(b)) Host.Trigger(b, a, leave);
+                else if (!leave) Host.Collide(a, b, words.Length > 3 ? float.Parse(words[3], CultureInfo.InvariantCulture) : (float?)null);
                 Host.Frame();
                 break;
             case "screen": Screen(); break;
             case "look": Look(words[1]); break;
-            default: Console.WriteLine("? commands: wait S, click NAME, touch X Y, drag X Y, release X Y, key NAME, hit A B [SPEED], screen, look NAME"); break;
+            default: Console.WriteLine("? commands: wait S, click NAME, touch X Y, drag X Y, release X Y, key NAME, hit A B [SPEED], leave A B, screen, look NAME"); break;
         }
     }
 

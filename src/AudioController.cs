@@ -332,7 +332,7 @@ public class AudioController : Singleton<AudioController>
 		{
 			if (volumeDelta > 0)
 			{
-				audioSource.volume += volumeDelta * Time.unscaledDeltaTime;
+				audioSource.volume += volumeDelta * Time.unscaledDeltaTime / time;
 				if (audioSource.volume >= targetVolume)
 				{
 					audioSource.volume = targetVolume;
@@ -341,7 +341,7 @@ public class AudioController : Singleton<AudioController>
 			}
 			else if (volumeDelta < 0)
 			{
-				audioSource.volume += volumeDelta * Time.unscaledDeltaTime;
+				audioSource.volume += volumeDelta * Time.unscaledDeltaTime / time;
 				if (audioSource.volume <= targetVolume)
 				{
 					audioSource.volume = targetVolume;

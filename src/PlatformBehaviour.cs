@@ -45,7 +45,6 @@ public class PlatformBehaviour : MonoBehaviour
         // Distance 3 puts finishPos 3 units above the start.
         direction.x = Mathf.Cos(Angle * Mathf.Deg2Rad);
         direction.y = Mathf.Sin(Angle * Mathf.Deg2Rad);
-        finishPos = startingPos + direction * Distance;
 		distanceBuffor = 0;
 		GoingBack= false;
         if (!AllowMovement)
@@ -54,6 +53,7 @@ public class PlatformBehaviour : MonoBehaviour
             Angle = 0;
             movementSpeed = 0;
         }
+        finishPos = startingPos + direction * Distance;
         if (!AllowRotation)
         {
             rotationSpeed = 0;

@@ -31,7 +31,7 @@ public class Portal : MonoBehaviour
 
 	void OnTriggerEnter2D(Collider2D other)
 	{
-		if (targetPortal == null) { return; }
+		if (targetPortal == null || servedBullets.Contains(other.gameObject)) { return; }
 
 		targetPortal.TeleportBullet(this, other.gameObject);
 	}

@@ -30,12 +30,15 @@ public class SpawningBlockBehaviour : MonoBehaviour
 
     public void spawnBlock()
     {
-        if (rigThis.bodyType != RigidbodyType2D.Static)
+        if (rigThis != null && rigThis.bodyType != RigidbodyType2D.Static)
         {
             outlineObject.SetActive(true);
         }
 
         sprCtrl.spriteShape = SpawnedBlock;
-        rigThis.simulated = true;
+        if (rigThis != null)
+        {
+            rigThis.simulated = true;
+        }
     }
 }

@@ -38,8 +38,7 @@ public class UI_BulletsList : MonoBehaviour {
         if (bullet == null) {
             return;
         }
-        bulletsList.Remove(bullet);
-        Destroy(bullet.gameObject);
+        bullet.UseBullet();
     }
 
     private void ClearBullets() {

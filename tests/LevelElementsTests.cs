@@ -116,6 +116,11 @@ public class LevelElementsTests
         Host.Trigger(a.gameObject, bullet);
         Assert.True(Near(new Vector2(3, 2.2f), bullet.transform.position), bullet.transform.position.ToString());
         Assert.True(Near(new Vector2(-10, 10), bullet.GetComponent<Rigidbody2D>().velocity));
+        Host.Trigger(b.gameObject, bullet);
+        Assert.True(Near(new Vector2(3, 2.2f), bullet.transform.position));
+        Host.Trigger(b.gameObject, bullet, exit: true);
+        Host.Trigger(b.gameObject, bullet);
+        Assert.True(Near(new Vector2(-3, -2.2f), bullet.transform.position));
 
         a.TargetPortal = b.TargetPortal = null;
         a.gameObject.SendMessage("Reset");
@@ -172,6 +177,14 @@ public class LevelElementsTests
         Host.Run(3f);
         Assert.InRange(platform.position.x, 2f, 2.1f);
         Assert.True(Near(Vector2.zero, platform.GetComponent<Rigidbody2D>().velocity));
+
+        var block = new GameObject("BlockWithoutBody");
+        block.AddComponent<SpriteShapeController>();
+        var spawning = block.AddComponent<SpawningBlockBehaviour>();
+        spawning.SpawnedBlock = Resources.Load<SpriteShape>("Assets/SpriteShapes/Block");
+        Host.Frame();
+        spawning.spawnBlock();
+        Assert.Equal("Block", block.GetComponent<SpriteShapeController>().spriteShape.name);
     }
 
     [Fact]

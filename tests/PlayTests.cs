@@ -70,6 +70,8 @@ public class PlayTests
         Near(new Vector2(0.8f, -5.6f), bullet.transform.position);
         Near(new Vector2(25, 0), bullet.PhysicalBody.velocity);
         Assert.Equal(3, Bullets);
+        var hud = Host.Find("Bullets").GetComponentsInChildren<UI_Bullet>();
+        Assert.Equal(new[] { false, false, false, true }, hud.Select(b => b.GetComponent<Image>().sprite.name.EndsWith("_husk")));
         Assert.Equal(1, Count("Sound: snd_shot"));
         Shoot(); Shoot(); Shoot();
         Assert.Equal(0, Bullets);

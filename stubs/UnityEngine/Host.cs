@@ -51,13 +51,15 @@ namespace UnityEngine
             Send(b, "OnCollisionEnter2D", new Collision2D { gameObject = a, collider = ca, relativeVelocity = -relative, contacts = new[] { new ContactPoint2D { point = point, normal = -normal } } });
         }
 
-        // Trigger contact: the trigger's behaviours and the other object's behaviours each get the other collider.
-        public static void Trigger(GameObject trigger, GameObject other)
+        // Trigger contact (entering, or leaving with exit): the trigger's behaviours and the other object's behaviours
+        // each get the other collider.
+        public static void Trigger(GameObject trigger, GameObject other, bool exit = false)
         {
             Collider2D ct = Colliders(trigger).FirstOrDefault(c => c.isTrigger), co = Colliders(other).FirstOrDefault();
             if (ct == null || co == null) return;
-            Send(trigger, "OnTriggerEnter2D", co);
-            Send(other, "OnTriggerEnter2D", ct);
+            string message = exit ? "OnTriggerExit2D" : "OnTriggerEnter2D";
+            Send(trigger, message, co);
+            Send(other, message, ct);
         }
 
         public static bool HasTrigger(GameObject go) { return Colliders(go).Any(c => c.isTrigger); }
