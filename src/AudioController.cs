@@ -60,7 +60,7 @@ public class AudioController : Singleton<AudioController>
         background.transform.SetParent(transform);
         background.gameObject.AddComponent<AudioLowPassFilter>();
         ResetBackgroundLowPassFilter();
-        userPreferences = Singleton<UserPreferences>.instance;
+        userPreferences = UserPreferences.instance;
     }
 
     public void SetMaxClipc(int count)
@@ -80,7 +80,7 @@ public class AudioController : Singleton<AudioController>
         background.GetComponent<AudioSource>().Play();
         SetBackgroundVolume(0.0f, 0.0f);
 
-        if (Singleton<UserPreferences>.instance.playerData.music)
+        if (UserPreferences.instance.playerData.music)
         {
             SetBackgroundVolume(1.0f, 0.4f);
         }

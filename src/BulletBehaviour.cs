@@ -75,7 +75,7 @@ public class BulletBehaviour : MonoBehaviour
     private void OnCollisionEnter2D(Collision2D collision)
     {
         int soundID = Random.Range(1, 3);
-        Singleton<AudioController>.instance.Play("snd_ricochet_" + soundID);
+        AudioController.instance.Play("snd_ricochet_" + soundID);
         bulletCollisionsCount++;
 
         if(DESTROY_BULLETS)

@@ -22,7 +22,7 @@ public class ButtonBehaviour : MonoBehaviour
     {
         linkedAction.Invoke();
         SpriteSwitch();
-        Singleton<AudioController>.instance.Play("snd_activate_button");
+        AudioController.instance.Play("snd_activate_button");
         gameObject.GetComponent<Collider2D>().enabled = false;
     }
 

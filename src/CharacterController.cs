@@ -43,7 +43,7 @@ public class CharacterController : MonoBehaviour
 
     public void OnAimBegin(Vector3 position)
     {
-        Singleton<AudioController>.instance.Play("snd_start_aiming");
+        AudioController.instance.Play("snd_start_aiming");
         UpdateArm(position);
     }
 

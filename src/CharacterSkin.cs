@@ -15,7 +15,7 @@ public class CharacterSkin : MonoBehaviour {
 
     void SetCurrentSkin()
     {
-        var currentSkin = Singleton<SkinsManager>.instance.GetCurrentSkinData();
+        var currentSkin = SkinsManager.instance.GetCurrentSkinData();
         bodySpriteRenderer.sprite = Resources.Load<Sprite>(currentSkin.skinId + bodyImageSuffix);
         armSpriteRenderer.sprite = Resources.Load<Sprite>(currentSkin.skinId + armImageSuffix);
     }

@@ -17,7 +17,7 @@ public class DestructibleBox : MonoBehaviour
         // destroyVelocityThreshold, so with the default 10 a hit at 9.9 leaves it standing.
         if(collision.collider.gameObject.layer == GameData.BULLET_LAYER ||  collision.relativeVelocity.magnitude >= destroyVelocityThreshold)
         {
-            Singleton<AudioController>.instance.Play("snd_wood_chest_destroy");
+            AudioController.instance.Play("snd_wood_chest_destroy");
             DestroyBox();
         }
     }

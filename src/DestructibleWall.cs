@@ -36,7 +36,7 @@ public class DestructibleWall : MonoBehaviour
 
     private void OnWallHit()
     {
-        Singleton<AudioController>.instance.Play("snd_hit_metal_box");
+        AudioController.instance.Play("snd_hit_metal_box");
 
         // Only bullet hits reach here; with the default 3 the label reads 2, then 1, and the third
         // hit destroys the wall.
@@ -53,7 +53,7 @@ public class DestructibleWall : MonoBehaviour
 
     public void DestroyWall()
     {
-        Singleton<AudioController>.instance.Play("snd_hit_metal_box_destroy");
+        AudioController.instance.Play("snd_hit_metal_box_destroy");
 
         if (destructionParticles != null)
         {

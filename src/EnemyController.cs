@@ -58,8 +58,8 @@ public class EnemyController : MonoBehaviour
         ENEMIES_ALIVE--;
         GameActions.OnEnemyDie.Rise();
 
-        int dieSoundID = Random.Range(1, Singleton<AudioController>.instance.CalculateSoundCount("snd_death_enemy_") + 1);
-        Singleton<AudioController>.instance.Play("snd_death_enemy_" + dieSoundID);
+        int dieSoundID = Random.Range(1, AudioController.instance.CalculateSoundCount("snd_death_enemy_") + 1);
+        AudioController.instance.Play("snd_death_enemy_" + dieSoundID);
     }
 
     private void OnBulletHitEnemy(Collider2D bulletCollider)

@@ -45,7 +45,7 @@ public class ExplosionBox : MonoBehaviour
             return;
         }
 
-        Singleton<AudioController>.instance.Play("snd_tnt");
+        AudioController.instance.Play("snd_tnt");
         exploding = true;
 
         // The circle also returns this box's own collider; its offset from the centre is zero, so

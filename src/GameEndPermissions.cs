@@ -7,9 +7,9 @@ public static class GameEndPermissions
 {
     public static void ShowSpecialPanel()
     {
-        UserPreferences userPreferences = Singleton<UserPreferences>.instance;
+        UserPreferences userPreferences = UserPreferences.instance;
         PlayerData playerData = userPreferences.playerData;
-        Globals globals = Singleton<Globals>.instance;
+        Globals globals = Globals.instance;
 
         playerData.completedGamesNumber++;
 
@@ -17,9 +17,9 @@ public static class GameEndPermissions
         if (gamesSinceFirstAd >= 0
             && gamesSinceFirstAd % globals.showAdsFrequency == 0
             && !playerData.adsDisabled_IAP
-            && Singleton<AdsController>.instance.InterstitialAdLoaded)
+            && AdsController.instance.InterstitialAdLoaded)
         {
-            Singleton<AdsController>.instance.ShowInterstitialAd();
+            AdsController.instance.ShowInterstitialAd();
             playerData.displayedInterstitialAdsNumber++;
         }
 

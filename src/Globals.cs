@@ -108,12 +108,12 @@ public class Globals:Singleton<Globals>
 	public void OnRodoAccepted() // consent TRUE
 	{
 		CluifyManager.InitializeCluify();
-		Singleton<AdsController>.instance.InitializeAds();
+		AdsController.instance.InitializeAds();
 	}
 
 	public void OnRodoConsentWithhold() // consent FALSE
 	{
-        Singleton<AdsController>.instance.Reconfigure(false);
+        AdsController.instance.Reconfigure(false);
     }
 	#endregion
 }

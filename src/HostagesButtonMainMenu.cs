@@ -16,20 +16,20 @@ public class HostagesButtonMainMenu : MonoBehaviour
 
 	void CheckIfModeIsUnlocked()
 	{
-		int stars = Singleton<GameProgress>.instance.GetProgress(GameMode.Standard).GetStarsInMode();
-		if(stars >= Singleton<Globals>.instance.starsToUnlockHostages)
+		int stars = GameProgress.instance.GetProgress(GameMode.Standard).GetStarsInMode();
+		if(stars >= Globals.instance.starsToUnlockHostages)
 		{
 			lockedPanel.SetActive(false);
 			return;
 		}
 
-		lockedProgress.text = stars.ToString() + "/" + Singleton<Globals>.instance.starsToUnlockHostages;
+		lockedProgress.text = stars.ToString() + "/" + Globals.instance.starsToUnlockHostages;
 	}
 
 	void SetProgress()
 	{
-		int maxStarsInMode = Singleton<GameModeDataManager>.instance.GetGameModeData(GameMode.Hostage).OverallLevels * 3;
-		int starsInMode = Singleton<GameProgress>.instance.GetProgress(GameMode.Hostage).GetStarsInMode();
+		int maxStarsInMode = GameModeDataManager.instance.GetGameModeData(GameMode.Hostage).OverallLevels * 3;
+		int starsInMode = GameProgress.instance.GetProgress(GameMode.Hostage).GetStarsInMode();
 
 		modeProgress.text = starsInMode.ToString() + "/" + maxStarsInMode;
 	}

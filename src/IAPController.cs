@@ -27,7 +27,7 @@ public class IAPController : MonoBehaviour, IStoreListener
         }
 
         product.Consume();
-        Singleton<UserPreferences>.instance.Save();
+        UserPreferences.instance.Save();
     }
 
     public string GetProductLocalizedPriceString(string productId)
@@ -141,7 +141,7 @@ public class IAPController : MonoBehaviour, IStoreListener
         }
 
         product.Consume();
-        Singleton<UserPreferences>.instance.Save();
+        UserPreferences.instance.Save();
         return PurchaseProcessingResult.Complete;
     }
 

@@ -33,6 +33,6 @@ public class IAPNoAdsProduct : IAPProductBase
 
     public override void Consume()
     {
-        Singleton<UserPreferences>.instance.playerData.adsDisabled_IAP = true;
+        UserPreferences.instance.playerData.adsDisabled_IAP = true;
     }
 }

@@ -18,18 +18,18 @@ public class LoadingSceneController : MonoBehaviour
 
     void InitSingletons()
     {
-        _ = Singleton<UserPreferences>.instance;
-        _ = Singleton<Globals>.instance;
-        _ = Singleton<LanguageController>.instance;
-        _ = Singleton<SkinsManager>.instance;
-        _ = Singleton<AudioController>.instance;
-        _ = Singleton<GameModeDataManager>.instance;
-        _ = Singleton<GameProgress>.instance;
+        _ = UserPreferences.instance;
+        _ = Globals.instance;
+        _ = LanguageController.instance;
+        _ = SkinsManager.instance;
+        _ = AudioController.instance;
+        _ = GameModeDataManager.instance;
+        _ = GameProgress.instance;
     }
 
     protected void IncrementGamesRuns()
     {
-        Singleton<UserPreferences>.instance.playerData.gameRuns++;
-        Singleton<UserPreferences>.instance.Save();
+        UserPreferences.instance.playerData.gameRuns++;
+        UserPreferences.instance.Save();
     }
 }

@@ -36,8 +36,8 @@ public class MainMenuController : MonoBehaviour
 
     public void SetNormalModeLevelsProgress()
     {
-        int maxStarsInMode = Singleton<GameModeDataManager>.instance.GetGameModeData(GameMode.Standard).OverallLevels * 3;
-        int starsInMode = Singleton<GameProgress>.instance.GetProgress(GameMode.Standard).GetStarsInMode();
+        int maxStarsInMode = GameModeDataManager.instance.GetGameModeData(GameMode.Standard).OverallLevels * 3;
+        int starsInMode = GameProgress.instance.GetProgress(GameMode.Standard).GetStarsInMode();
 
         progressText.text = starsInMode.ToString() + "/" + maxStarsInMode;
     }
@@ -62,15 +62,15 @@ public class MainMenuController : MonoBehaviour
 
     public void OnOptionsButtonPressed()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
+        AudioController.instance.Play("snd_button");
         Instantiate(Resources.Load("Prefabs/UI/OptionsPanel"));
     }
 
     public void OnPlayButtonPressed()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
-        var lastUnlocked = Singleton<GameProgress>.instance.GetProgress(GameMode.Standard).LastUnlockedLevel();
-        var level = Singleton<GameModeDataManager>.instance.GetGameModeData(GameMode.Standard).GetLevel(lastUnlocked.absoluteLevelId);
+        AudioController.instance.Play("snd_button");
+        var lastUnlocked = GameProgress.instance.GetProgress(GameMode.Standard).LastUnlockedLevel();
+        var level = GameModeDataManager.instance.GetGameModeData(GameMode.Standard).GetLevel(lastUnlocked.absoluteLevelId);
         if (level != null)
         {
             GameplayeHelper.InitializeGameData(GameMode.Standard, level);
@@ -97,20 +97,20 @@ public class MainMenuController : MonoBehaviour
 
     public void OnLevelsButtonPressed()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
-        Instantiate(levelPickerPrefab).InitializeLevelPicker(Singleton<GameModeDataManager>.instance.GetGameModeData(GameMode.Standard));
+        AudioController.instance.Play("snd_button");
+        Instantiate(levelPickerPrefab).InitializeLevelPicker(GameModeDataManager.instance.GetGameModeData(GameMode.Standard));
     }
 
     public void OnSkinsButtonPressed()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
+        AudioController.instance.Play("snd_button");
         Instantiate(Resources.Load("Prefabs/UI/SkinsPanel/SkinsPanel"));
     }
 
     public void OnHostageButtonPressed()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
-        Instantiate(levelPickerPrefab).InitializeLevelPicker(Singleton<GameModeDataManager>.instance.GetGameModeData(GameMode.Hostage));
+        AudioController.instance.Play("snd_button");
+        Instantiate(levelPickerPrefab).InitializeLevelPicker(GameModeDataManager.instance.GetGameModeData(GameMode.Hostage));
     }
 
     void LoadWorldArtwork()
@@ -122,7 +122,7 @@ public class MainMenuController : MonoBehaviour
 
     public void SetSkinPreview()
     {
-        string previewSkinId = Singleton<SkinsManager>.instance.GetCurrentSkinData().skinId + "_skin_main_panel";
+        string previewSkinId = SkinsManager.instance.GetCurrentSkinData().skinId + "_skin_main_panel";
 
         skinPreviewImage.sprite = Resources.Load<Sprite>(previewSkinId);
     }
@@ -130,9 +130,9 @@ public class MainMenuController : MonoBehaviour
     int GetLastUnlockedWorld()
     {
         // Locked Level can only start at first level of world, so gettting first locked level is enough to know for which world to return :)
-        var currentProgress = Singleton<GameProgress>.instance.GetProgress(GameMode.Standard);
+        var currentProgress = GameProgress.instance.GetProgress(GameMode.Standard);
         var lastUnlocked = currentProgress.LastUnlockedLevel();
-        var mode = Singleton<GameModeDataManager>.instance.GetGameModeData(GameMode.Standard);
+        var mode = GameModeDataManager.instance.GetGameModeData(GameMode.Standard);
         var level = mode.GetLevel(lastUnlocked.absoluteLevelId);
 
         if (level == null)
@@ -143,15 +143,15 @@ public class MainMenuController : MonoBehaviour
 
     void PlayBackgroundMusic()
     {
-        if (!Singleton<AudioController>.instance.IsBackgroundPlaying())
+        if (!AudioController.instance.IsBackgroundPlaying())
         {
-            Singleton<AudioController>.instance.PlayBackgroundMusicInLoop();
+            AudioController.instance.PlayBackgroundMusicInLoop();
         }
         else
         {
-            Singleton<AudioController>.instance.ResetBackgroundLowPassFilter();
-            if (Singleton<UserPreferences>.instance.playerData.music)
-                Singleton<AudioController>.instance.SetBackgroundVolume(1f, 0);
+            AudioController.instance.ResetBackgroundLowPassFilter();
+            if (UserPreferences.instance.playerData.music)
+                AudioController.instance.SetBackgroundVolume(1f, 0);
         }
     }
 }

@@ -31,7 +31,7 @@ public class MoneyPanelController : MonoBehaviour
 
     public void OpenIAPPanel()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
+        AudioController.instance.Play("snd_button");
 
         UI_IAPPanel.CrateIAPPanel();
     }

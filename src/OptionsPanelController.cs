@@ -21,7 +21,7 @@ public class OptionsPanelController : MonoBehaviour, IBackAction
 
 	void Awake()
 	{
-		Singleton<BackManager>.instance.RegisterObject(this);
+		BackManager.instance.RegisterObject(this);
 	}
 
 	void Start()
@@ -41,14 +41,14 @@ public class OptionsPanelController : MonoBehaviour, IBackAction
 
 	void SetupMusicAndSoundButtons()
 	{
-		IsSoundOn = Singleton<UserPreferences>.instance.playerData.sound;
+		IsSoundOn = UserPreferences.instance.playerData.sound;
 
 		if (IsSoundOn)
 			soundImage.sprite = SoundON;
 		else
 			soundImage.sprite = SoundOFF;
 
-		IsMusicOn = Singleton<UserPreferences>.instance.playerData.music;
+		IsMusicOn = UserPreferences.instance.playerData.music;
 
 		if (IsMusicOn)
 			musicImage.sprite = MusicON;
@@ -62,58 +62,58 @@ public class OptionsPanelController : MonoBehaviour, IBackAction
 		{
 			soundImage.sprite = SoundOFF;
 			IsSoundOn = !IsSoundOn;
-			Singleton<UserPreferences>.instance.playerData.sound = false;
+			UserPreferences.instance.playerData.sound = false;
 		}
 		else
 		{
-			Singleton<AudioController>.instance.Play("snd_button");
+			AudioController.instance.Play("snd_button");
 			soundImage.sprite = SoundON;
 			IsSoundOn = !IsSoundOn;
-			Singleton<UserPreferences>.instance.playerData.sound = true;
+			UserPreferences.instance.playerData.sound = true;
 		}
 
-		Singleton<UserPreferences>.instance.Save();
+		UserPreferences.instance.Save();
 	}
 
 	public void MusicOnOff()
 	{
-		Singleton<AudioController>.instance.Play("snd_button");
+		AudioController.instance.Play("snd_button");
 		if (IsMusicOn)
 		{
 			musicImage.sprite = MusicOFF;
 			IsMusicOn = !IsMusicOn;
-			Singleton<UserPreferences>.instance.playerData.music = false;
-            Singleton<AudioController>.instance.SetBackgroundVolume(0, 0f);
+			UserPreferences.instance.playerData.music = false;
+            AudioController.instance.SetBackgroundVolume(0, 0f);
         }
 		else
 		{
 			musicImage.sprite = MusicON;
 			IsMusicOn = !IsMusicOn;
-			Singleton<UserPreferences>.instance.playerData.music = true;
-            Singleton<AudioController>.instance.SetBackgroundVolume(1f, 0f);
+			UserPreferences.instance.playerData.music = true;
+            AudioController.instance.SetBackgroundVolume(1f, 0f);
         }
 
-        Singleton<UserPreferences>.instance.Save();
+        UserPreferences.instance.Save();
 	}
 
 	public void OnPrivatePolicyButton()
 	{
-		Singleton<AudioController>.instance.Play("snd_button");
+		AudioController.instance.Play("snd_button");
 		
 		Instantiate(Resources.Load<GameObject>("RODO_Privacy_Menu"));
 	}
 
 	public void OnRateAppButton()
 	{
-		Singleton<AudioController>.instance.Play("snd_button");
-		Application.OpenURL(Singleton<Globals>.instance.rateAppLink);
+		AudioController.instance.Play("snd_button");
+		Application.OpenURL(Globals.instance.rateAppLink);
 	}
 
 	public void OnOptionExit()
 	{
 		if (!currentlyInExit)
 		{
-			Singleton<AudioController>.instance.Play("snd_button");
+			AudioController.instance.Play("snd_button");
 			FadeOut();
 			PopOut();
 			currentlyInExit = true;

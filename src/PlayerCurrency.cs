@@ -8,8 +8,8 @@ public class PlayerCurrency
 {
     public static Subject OnMoneyValueChanged = new Subject();
 
-    public static int Money { get => Singleton<UserPreferences>.instance.playerData.money;
-                               private set => Singleton<UserPreferences>.instance.playerData.money = value; }
+    public static int Money { get => UserPreferences.instance.playerData.money;
+                               private set => UserPreferences.instance.playerData.money = value; }
     public static bool HaveMoney(int value)
     {
         return Money >= value;

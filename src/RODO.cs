@@ -8,7 +8,7 @@ public static class RODO
 {
     public static void TryOpenRODOPanel()
     {
-        PlayerData playerData = Singleton<UserPreferences>.instance.playerData;
+        PlayerData playerData = UserPreferences.instance.playerData;
         
         if(!playerData.RODOAccepted)
         {
@@ -16,7 +16,7 @@ public static class RODO
         }
         else
         {
-            Singleton<Globals>.instance.OnRodoAccepted();
+            Globals.instance.OnRodoAccepted();
             return;
         }
     }

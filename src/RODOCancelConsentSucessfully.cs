@@ -17,9 +17,9 @@ public class RODOCancelConsentSucessfully : MonoBehaviour, IOnEndAnimation, IBac
     private void Awake()
     {
         anim = GetComponent<Animator>();
-        userPreferences = Singleton<UserPreferences>.instance;
+        userPreferences = UserPreferences.instance;
 
-        Singleton<BackManager>.instance.RegisterObject(this);
+        BackManager.instance.RegisterObject(this);
     }
 
     private void Start() 
@@ -31,7 +31,7 @@ public class RODOCancelConsentSucessfully : MonoBehaviour, IOnEndAnimation, IBac
     {
         userPreferences.playerData.RODOAccepted = false;
         userPreferences.Save();
-        Singleton<Globals>.instance.OnRodoConsentWithhold();
+        Globals.instance.OnRodoConsentWithhold();
 
         yield return new WaitForSeconds(waitSeconds);
         

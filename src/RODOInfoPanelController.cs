@@ -17,7 +17,7 @@ public class RODOInfoPanelController : MonoBehaviour, IOnEndAnimation, IBackActi
 
     private void Awake()
     {
-        Singleton<BackManager>.instance.RegisterObject(this);
+        BackManager.instance.RegisterObject(this);
         StartCoroutine(WaitToAppearPanel());
         SetMainText();
     }
@@ -32,12 +32,12 @@ public class RODOInfoPanelController : MonoBehaviour, IOnEndAnimation, IBackActi
     {
         Transform mainTextFieldTransform = transform.FindDeepChild("MainTextField");
         Text mainTextField = mainTextFieldTransform.GetComponent<Text>();
-        mainTextField.text = Singleton<LanguageController>.instance.GetRichString("RODO_InfoPanel_MainText");
+        mainTextField.text = LanguageController.instance.GetRichString("RODO_InfoPanel_MainText");
     }
 
     public void OnAgreeButtonPressed()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
+        AudioController.instance.Play("snd_button");
         // Each press moves one step, and only the second stores consent, so one tap never accepts
         // both agreements.
         if (currentAgreement == 1)
@@ -53,9 +53,9 @@ public class RODOInfoPanelController : MonoBehaviour, IOnEndAnimation, IBackActi
         }
         else if (currentAgreement == 2)
         {
-            Singleton<UserPreferences>.instance.playerData.RODOAccepted = true;
-            Singleton<UserPreferences>.instance.Save();
-            Singleton<Globals>.instance.OnRodoAccepted();
+            UserPreferences.instance.playerData.RODOAccepted = true;
+            UserPreferences.instance.Save();
+            Globals.instance.OnRodoAccepted();
 
 
             GetComponent<Animator>().SetTrigger("Disappear");
@@ -65,7 +65,7 @@ public class RODOInfoPanelController : MonoBehaviour, IOnEndAnimation, IBackActi
 
     public void OnDisagreeButtonPressed()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
+        AudioController.instance.Play("snd_button");
         Application.Quit();
     }
 
@@ -83,7 +83,7 @@ public class RODOInfoPanelController : MonoBehaviour, IOnEndAnimation, IBackActi
 
     public void OnEndAnimation()
     {
-        Singleton<BackManager>.instance.UnregisterObject(this);
+        BackManager.instance.UnregisterObject(this);
         Destroy(gameObject);
     }
 }

@@ -15,11 +15,11 @@ public class RODOPrivacyMenu : MonoBehaviour, IBackAction, IOnEndAnimation
     public void Awake()
     {
         anim = GetComponent<Animator>();
-        globals = Singleton<Globals>.instance;
-        userPrefernces = Singleton<UserPreferences>.instance;
-        audio = Singleton<AudioController>.instance;
+        globals = Globals.instance;
+        userPrefernces = UserPreferences.instance;
+        audio = AudioController.instance;
 
-        Singleton<BackManager>.instance.RegisterObject(this);
+        BackManager.instance.RegisterObject(this);
     }
 
     public void OnClickCancelConsent() 
@@ -44,7 +44,7 @@ public class RODOPrivacyMenu : MonoBehaviour, IBackAction, IOnEndAnimation
 
     public void OnEndAnimation()
     {
-        Singleton<BackManager>.instance.UnregisterObject(this);
+        BackManager.instance.UnregisterObject(this);
         Destroy(gameObject); 
     }
 }

@@ -110,8 +110,8 @@ public class SkinGridElement : MonoBehaviour
     public void SetAsInUseSkin()
     {
         state = SkinGridElementState.InUse;
-        Singleton<UserPreferences>.instance.playerData.skins.SetSkin(Id);
-        Singleton<UserPreferences>.instance.Save();
+        UserPreferences.instance.playerData.skins.SetSkin(Id);
+        UserPreferences.instance.Save();
         FindObjectOfType<MainMenuController>().SetSkinPreview();
         panelImage.sprite = ownedPanelSprite;
         skinPriceContainer.SetActive(false);
@@ -121,7 +121,7 @@ public class SkinGridElement : MonoBehaviour
 
     public void OnButtonPressed()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
+        AudioController.instance.Play("snd_button");
         
         // Pressing the cell already in use repeats the selection and the save.
         if (state == SkinGridElementState.Owned || state == SkinGridElementState.InUse)

@@ -12,15 +12,15 @@ public class SkinsButtonMainMenu : MonoBehaviour
 
     public void SetSkinsCounter()
     {
-        var ownedSkins = Singleton<UserPreferences>.instance.playerData.skins.OwnedSkinsCount;
-        var allSkins = Singleton<SkinsManager>.instance.GetAllSkinsCount();
+        var ownedSkins = UserPreferences.instance.playerData.skins.OwnedSkinsCount;
+        var allSkins = SkinsManager.instance.GetAllSkinsCount();
 
         skinsCount.text = ownedSkins.ToString() + "/" + allSkins.ToString();
     }
 
     public void OnSkinsButtonPressed()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
+        AudioController.instance.Play("snd_button");
         Instantiate(Resources.Load("Prefabs/UI/SkinsPanel/SkinsPanel"));
     }
 }

@@ -23,7 +23,7 @@ public class SkinsManager : Singleton<SkinsManager>
     }
     public SkinData GetCurrentSkinData()
     {
-        return skins.Find(x => x.id == Singleton<UserPreferences>.instance.playerData.skins.ChoosenSkin);
+        return skins.Find(x => x.id == UserPreferences.instance.playerData.skins.ChoosenSkin);
     }
 
     public List<SkinData> GetAllSkinsData()
@@ -57,7 +57,7 @@ public class SkinsManager : Singleton<SkinsManager>
             string skinId = parser.ReadValue(sectionName, "skin_id", "");
             // The name is localized once here, so the stored string does not follow a later
             // language change.
-            string name = Singleton<LanguageController>.instance.GetString(parser.ReadValue(sectionName, "name", ""));
+            string name = LanguageController.instance.GetString(parser.ReadValue(sectionName, "name", ""));
             int price = parser.ReadValue(sectionName, "price", 0);
 
 

@@ -19,7 +19,7 @@ public class SkinsPanelController : MonoBehaviour,IBackAction
 
 	private void Awake()
 	{
-		Singleton<BackManager>.instance.RegisterObject(this);
+		BackManager.instance.RegisterObject(this);
 		
 		maskTargetPosition = maskTransform.offsetMax.y;
 		maskStartPosition = -2000;
@@ -30,7 +30,7 @@ public class SkinsPanelController : MonoBehaviour,IBackAction
 		InitializePanelWithSkinsData();
 
 		SetBuySkinButtonVisibility(false);
-		SetSkinPreviewPanelWithData(Singleton<SkinsManager>.instance.GetCurrentSkinData());
+		SetSkinPreviewPanelWithData(SkinsManager.instance.GetCurrentSkinData());
 
 		SetSkinsCounter();
 	}
@@ -40,13 +40,13 @@ public class SkinsPanelController : MonoBehaviour,IBackAction
 		skinGridElements = new List<SkinGridElement>();
 		GameObject baseSkinGridElement = Resources.Load("Prefabs/UI/SkinsPanel/SkinGridElement") as GameObject;
 
-		foreach (var skinData in Singleton<SkinsManager>.instance.GetAllSkinsData())
+		foreach (var skinData in SkinsManager.instance.GetAllSkinsData())
 		{
 			SkinGridElement skinGridElement = Instantiate(baseSkinGridElement, skinsElementsOrigin).GetComponent<SkinGridElement>();
 			skinGridElement.SetSkinData(skinData);
 			skinGridElement.SetSkinUsageData(
-				Singleton<UserPreferences>.instance.playerData.skins.IsOwned(skinData.id),
-				Singleton<UserPreferences>.instance.playerData.skins.IsChoosen(skinData.id)
+				UserPreferences.instance.playerData.skins.IsOwned(skinData.id),
+				UserPreferences.instance.playerData.skins.IsChoosen(skinData.id)
 			);
 			skinGridElement.SkinsPanelController = this;
 			skinGridElements.Add(skinGridElement);
@@ -77,7 +77,7 @@ public class SkinsPanelController : MonoBehaviour,IBackAction
 
 	public void OnCloseButtonPressed()
 	{
-		Singleton<AudioController>.instance.Play("snd_button");
+		AudioController.instance.Play("snd_button");
 		DisappearPanel();
 	}
 
@@ -88,7 +88,7 @@ public class SkinsPanelController : MonoBehaviour,IBackAction
 
 	public void OnBuySkinButtonPressed()
 	{
-		Singleton<AudioController>.instance.Play("snd_button");
+		AudioController.instance.Play("snd_button");
 
 		var newSkinGridElement = skinGridElements.Find(x => x.state == SkinGridElementState.LockedSelected);
 		var buyedSkinData = newSkinGridElement.SkinData;
@@ -96,9 +96,9 @@ public class SkinsPanelController : MonoBehaviour,IBackAction
 		if (PlayerCurrency.Money >= buyedSkinData.price)
 		{
 			PlayerCurrency.ConsumeMoney(buyedSkinData.price);
-			Singleton<UserPreferences>.instance.playerData.skins.UnlockSkin(buyedSkinData.id);
-			Singleton<UserPreferences>.instance.playerData.skins.SetSkin(buyedSkinData.id);
-			Singleton<UserPreferences>.instance.Save();
+			UserPreferences.instance.playerData.skins.UnlockSkin(buyedSkinData.id);
+			UserPreferences.instance.playerData.skins.SetSkin(buyedSkinData.id);
+			UserPreferences.instance.Save();
 
 			newSkinGridElement.SetAsInUseSkin();
 			newSkinGridElement.OnButtonPressed();
@@ -121,7 +121,7 @@ public class SkinsPanelController : MonoBehaviour,IBackAction
 
 	public void SetSkinsCounter()
 	{
-		int ownedSkinsCount = Singleton<UserPreferences>.instance.playerData.skins.OwnedSkinsCount;
+		int ownedSkinsCount = UserPreferences.instance.playerData.skins.OwnedSkinsCount;
 		int allSkinsCount = skinGridElements.Count;
 		skinsCounter.text = ownedSkinsCount + "/" + allSkinsCount;
 

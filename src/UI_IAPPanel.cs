@@ -13,7 +13,7 @@ public class UI_IAPPanel : MonoBehaviour, IBackAction
     void Start()
     {
         _panelAnimation.FadeIn();
-        Singleton<BackManager>.instance.RegisterObject(this);
+        BackManager.instance.RegisterObject(this);
     }
 
     public static UI_IAPPanel CrateIAPPanel()
@@ -33,7 +33,7 @@ public class UI_IAPPanel : MonoBehaviour, IBackAction
             return;
         }
 
-        Singleton<AudioController>.instance.Play("snd_button");
+        AudioController.instance.Play("snd_button");
         _panelAnimation.FadeOut();
     }
 }

@@ -39,7 +39,7 @@ public class UI_LevelPicker : MonoBehaviour, IBackAction
 
     private void Awake()
     {
-        Singleton<BackManager>.instance.RegisterObject(this);
+        BackManager.instance.RegisterObject(this);
 
         vlg = transform.FindDeepChild("UI_LevelsVerticalLine").GetComponent<VerticalLayoutGroup>();
 
@@ -49,7 +49,7 @@ public class UI_LevelPicker : MonoBehaviour, IBackAction
     public void InitializeLevelPicker(GameModeData modeData)
     {
         selectedModeData = modeData;
-        GameModeProgress progress = Singleton<GameProgress>.instance.GetProgress(modeData.GameMode);
+        GameModeProgress progress = GameProgress.instance.GetProgress(modeData.GameMode);
         int justPassedLvlId = progress.LastUnlockedLevel().absoluteLevelId; // last unlocked lvl id in this game variant
 
         foreach (WorldData world in modeData.GetWorlds())
@@ -133,7 +133,7 @@ public class UI_LevelPicker : MonoBehaviour, IBackAction
 
     public void exitLvlPicker()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
+        AudioController.instance.Play("snd_button");
         FadeOut();
         PopOut();
         BotSlideOut();

@@ -21,7 +21,7 @@ public class UI_LevelSection : MonoBehaviour
 
     private void InitializePanel()
     {
-        sectionName.text = Singleton<LanguageController>.instance.GetStringWithNewLinesAndSpaces(worldName);
+        sectionName.text = LanguageController.instance.GetStringWithNewLinesAndSpaces(worldName);
         sectionLabel.GetComponent<Image>().color = worldColor;
     }
 }

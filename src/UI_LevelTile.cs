@@ -91,7 +91,7 @@ public class UI_LevelTile : MonoBehaviour
 
     public void OnLevelPressed()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
+        AudioController.instance.Play("snd_button");
 
         GetComponentInParent<UI_LevelPicker>().OnLevelSelected(absoluteLevelId);
     }

@@ -18,7 +18,7 @@ public class UI_LosePanel : MonoBehaviour
 
     public void OnReviveButtonPressed()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
+        AudioController.instance.Play("snd_button");
 
         if (!panelAnimation.Interactable)
             return;
@@ -26,7 +26,7 @@ public class UI_LosePanel : MonoBehaviour
         if (PlayerCurrency.Money >= 300)
         {
             PlayerCurrency.ConsumeMoney(300);
-            Singleton<UserPreferences>.instance.Save();
+            UserPreferences.instance.Save();
             GameActions.OnReviveUsed.Rise();
             panelAnimation.FadeOut();
         }
@@ -38,7 +38,7 @@ public class UI_LosePanel : MonoBehaviour
 
     public void OnBackToMenuButtonPressed()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
+        AudioController.instance.Play("snd_button");
         
         TimeManager.ResetTimeScale();
         GameActions.OnBackToMenu.Rise();
@@ -46,7 +46,7 @@ public class UI_LosePanel : MonoBehaviour
 
     public void OnRestartButtonPressed()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
+        AudioController.instance.Play("snd_button");
         
         TimeManager.ResetTimeScale();
         GameActions.OnRestartLevel.Rise();

@@ -9,6 +9,6 @@ public class UI_WinDescription : MonoBehaviour
     public void SetWinDescription(int stars)
     {
         var key = "WinPanel_Stars" + stars;
-        descriptionText.text = Singleton<LanguageController>.instance.GetStringWithSpaces(key);
+        descriptionText.text = LanguageController.instance.GetStringWithSpaces(key);
     }
 }

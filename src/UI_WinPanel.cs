@@ -65,7 +65,7 @@ public class UI_WinPanel : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             starsLayout.ShowNext();
-            Singleton<AudioController>.instance.Play("snd_star_" + (i + 1));
+            AudioController.instance.Play("snd_star_" + (i + 1));
             yield return waitEnumerator;
         }
     }
@@ -82,19 +82,19 @@ public class UI_WinPanel : MonoBehaviour
 
     public void OnPlayNext()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
+        AudioController.instance.Play("snd_button");
         GameActions.OnPlayNext.Rise();
     }
 
     public void OnBackToMenu()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
+        AudioController.instance.Play("snd_button");
         GameActions.OnBackToMenu.Rise();
     }
 
     public void OnRestartLevel()
     {
-        Singleton<AudioController>.instance.Play("snd_button");
+        AudioController.instance.Play("snd_button");
         GameActions.OnRestartLevel.Rise();
     }
 }

@@ -45,7 +45,7 @@ public class ConsentAndOptionsTests
         Assert.Equal("Disappear", panel.lastTrigger);
         Host.Run(0.6f);
         Assert.False(Shown("RODO_Info(Clone)"));
-        Assert.Empty((System.Collections.IList)typeof(BackManager).GetField("backObjects", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Singleton<BackManager>.instance));
+        Assert.Empty((System.Collections.IList)typeof(BackManager).GetField("backObjects", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(BackManager.instance));
         NoErrors();
 
         Boot(Application.persistentDataPath);
@@ -75,7 +75,7 @@ public class ConsentAndOptionsTests
         Click("DisagreeBtn");
         Assert.True(Host.QuitRequested);
         Assert.Contains("Application.Quit", Host.Log);
-        Assert.False(Singleton<UserPreferences>.instance.playerData.RODOAccepted);
+        Assert.False(UserPreferences.instance.playerData.RODOAccepted);
     }
 
     [Fact]
@@ -94,13 +94,13 @@ public class ConsentAndOptionsTests
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("Sound:"));
         Assert.Equal("music_off", Icon("MusicBtn"));
         Assert.False(Saved().music);
-        Assert.Equal(0f, Singleton<AudioController>.instance.background.volume);
+        Assert.Equal(0f, AudioController.instance.background.volume);
         Click("MusicBtn");
         Assert.Equal("music_on", Icon("MusicBtn"));
         Assert.True(Saved().music);
-        Assert.Equal(1f, Singleton<AudioController>.instance.background.volume);
+        Assert.Equal(1f, AudioController.instance.background.volume);
         Click("RateBtn");
-        Assert.Contains("OpenURL: " + Singleton<Globals>.instance.rateAppLink_Android, Host.Log);
+        Assert.Contains("OpenURL: " + Globals.instance.rateAppLink_Android, Host.Log);
         Click("OptionsExitBtn");
         Host.Run(0.5f);
         Assert.False(Shown("OptionsPanel(Clone)"));
@@ -118,7 +118,7 @@ public class ConsentAndOptionsTests
         Assert.False(Shown("RODO_Privacy_Menu(Clone)"));
         Click("PrivacyBtn");
         Click("PrivacyPolicyBtn");
-        Assert.Contains("OpenURL: " + Singleton<Globals>.instance.privacyPolicyLink, Host.Log);
+        Assert.Contains("OpenURL: " + Globals.instance.privacyPolicyLink, Host.Log);
         Click("CancelConsentBtn");
         Assert.False(Saved().RODOAccepted);
         Assert.Contains("AATKit Reconfigure consent=WITHHELD required=True", Host.Log);
@@ -188,7 +188,7 @@ public class ConsentAndOptionsTests
     public void Language_UnsupportedIsEnglish_ForceLanguage_MissingKey()
     {
         Start(SystemLanguage.German);
-        var lc = Singleton<LanguageController>.instance;
+        var lc = LanguageController.instance;
         Assert.Equal(SystemLanguage.English, lc.GetSystemLanguage());
         Assert.Equal(EnglishInfo, Text("MainTextField"));
         Assert.Equal("The\nWarehouse", lc.GetStringWithNewLines("World_1_Name"));

@@ -8,7 +8,7 @@ using Xunit;
 
 public class ShopTests
 {
-    static PlayerData Data => Singleton<UserPreferences>.instance.playerData;
+    static PlayerData Data => UserPreferences.instance.playerData;
     static SkinGridElement Cell(int k) { return Host.Find("SkinGridElement(Clone)#" + k).GetComponent<SkinGridElement>(); }
 
     // The store controller and the ad SDK's placements are static: start each test from a fresh process's state.
@@ -182,7 +182,7 @@ public class ShopTests
         }
         finally { AdsController.OnRewardedAdWatched.Unregister(onWatched); }
         Host.Log.Clear();
-        Singleton<Globals>.instance.OnRodoConsentWithhold();
+        Globals.instance.OnRodoConsentWithhold();
         AdsController.instance.InitializeAds();
         AdsController.instance.InitializeAds();
         Assert.Equal(new[] { "AATKit Reconfigure consent=WITHHELD required=True", "AATKit Reconfigure consent=OBTAINED required=True" }, Host.Log.Where(l => l.StartsWith("AATKit")));
