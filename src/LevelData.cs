@@ -6,7 +6,7 @@ public class LevelData
     public int worldId;
     public int levelId;
     public int goldBulletCount;
-    public int AllBullets { get { return goldBulletCount + 3; } }
+    public int AllBullets { get { return goldBulletCount + GameData.NORMAL_BULLETS; } }
     public bool IsFirstLevel { get { return levelId == 1; } }
 
     public LevelData(int absoluteLevelId, int worldId, int levelId, int goldBulletCount)

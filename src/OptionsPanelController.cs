@@ -31,7 +31,7 @@ public class OptionsPanelController : MonoBehaviour, IBackAction
 		musicImage = transform.FindDeepChild("MusicBtn").GetComponent<Image>();
 		soundImage = transform.FindDeepChild("SoundBtn").GetComponent<Image>();
 
-		menuPanel.transform.localScale = new Vector3(0f, 0f, 0f);
+		menuPanel.transform.localScale = Vector3.zero;
 		OnDarkenTween(0f);
 		FadeIn();
 		PopIn();

@@ -16,7 +16,7 @@ public class ParticleTriger : MonoBehaviour {
 	void Update () {
 		if(Input.GetKeyDown(KeyCode.A)){
 			GameObject explosion = (GameObject)Instantiate(explosionPrefab);
-			explosion.transform.localPosition= new Vector3(0,0,0);
+			explosion.transform.localPosition= Vector3.zero;
 		}
 	}
 }

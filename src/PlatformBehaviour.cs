@@ -89,7 +89,7 @@ public class PlatformBehaviour : MonoBehaviour
     void Rotate()
     {
         float distBuff = Mathf.DeltaAngle(transform.rotation.z, Angle);
-        Vector2 vectorBuff = new Vector2(0, 0);
+        Vector2 vectorBuff = Vector2.zero;
         if (RotationAction)
         {
             Debug.Log("kręce bo:" + RotationAction.ToString());
@@ -117,7 +117,7 @@ public class PlatformBehaviour : MonoBehaviour
 		// width 1 and Distance 3 gives 6.
 		scaleBuff.x *= Distance * 2;
 		rail.GetComponent<SpriteRenderer>().size = scaleBuff;
-		rail.RotateAround(platform.transform.position, new Vector3 (0.0f, 0.0f, 1.0f), Angle);
+		rail.RotateAround(platform.transform.position, Vector3.forward, Angle);
 		rail.GetComponent<Transform>().position = finishPos;
 	}
 	private void Move()
@@ -127,7 +127,7 @@ public class PlatformBehaviour : MonoBehaviour
 		// Measured from finishPos, so the platform can travel Distance on either side of it, from
 		// startingPos to startingPos plus twice Distance along direction.
 		distanceBuffor = Vector2.Distance(finishPos, actualPos);
-		Vector2 velocBuff = new Vector2(0, 0);
+		Vector2 velocBuff = Vector2.zero;
 		if (MovementAction)
 		{
 			rig.velocity = direction * Time.fixedDeltaTime * movementSpeed * 100;

@@ -23,9 +23,9 @@ public class UI_LosePanel : MonoBehaviour
         if (!panelAnimation.Interactable)
             return;
 
-        if (PlayerCurrency.Money >= 300)
+        if (PlayerCurrency.Money >= GameData.REVIVE_PRIZE)
         {
-            PlayerCurrency.ConsumeMoney(300);
+            PlayerCurrency.ConsumeMoney(GameData.REVIVE_PRIZE);
             UserPreferences.instance.Save();
             GameActions.OnReviveUsed.Rise();
             panelAnimation.FadeOut();

@@ -6,9 +6,9 @@ public class UI_WinStar : MonoBehaviour
 {
     [Header("Animation")]
     [SerializeField]
-    private Vector2 hidePosition = Vector3.zero;
+    private Vector2 hidePosition = Vector2.zero;
     [SerializeField]
-    private Vector2 visiblePosition = Vector3.zero;
+    private Vector2 visiblePosition = Vector2.zero;
     [SerializeField]
     private float hideScale = 2;
     [SerializeField]
