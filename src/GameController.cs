@@ -228,7 +228,6 @@ public class GameController : MonoBehaviour {
 
         UI_WinPanel winPanel = endPanelsFactory.CreateWinPanel();
         AudioController.instance.Play("snd_win");
-        winPanel.Initialize(starsGain, 137);
         winPanel.Initialize(starsGain, moneyGain);
     }
 
