@@ -31,7 +31,7 @@ public class AudioController : Singleton<AudioController>
     {
         if (!background.isPlaying || background.mute)
             return "";
-        return background.GetComponent<AudioSource>().clip.name;
+        return background.clip.name;
     }
 
     private void Awake()
@@ -75,9 +75,9 @@ public class AudioController : Singleton<AudioController>
             return;
         }
 
-        background.GetComponent<AudioSource>().clip = clips["msc_game"];
-        background.GetComponent<AudioSource>().loop = true;
-        background.GetComponent<AudioSource>().Play();
+        background.clip = clips["msc_game"];
+        background.loop = true;
+        background.Play();
         SetBackgroundVolume(0.0f, 0.0f);
 
         if (UserPreferences.instance.playerData.music)
@@ -102,7 +102,7 @@ public class AudioController : Singleton<AudioController>
             return;
         }
 
-        float oldVolume = background.GetComponent<AudioSource>().volume;
+        float oldVolume = background.volume;
         if (time > 0.0f)
         {
             iTween.ValueTo(gameObject, iTween.Hash(
@@ -120,7 +120,7 @@ public class AudioController : Singleton<AudioController>
 
     private void BackgroundVolumeTween(float volume)
     {
-        background.GetComponent<AudioSource>().volume = volume;
+        background.volume = volume;
     }
 
     public bool IsBackgroundPlaying()
@@ -198,7 +198,7 @@ public class AudioController : Singleton<AudioController>
         {
             for (int i = 0; i < soundObjects.Count; i++)
             {
-                if (!soundObjects[i].GetComponent<AudioSource>().isPlaying)
+                if (!soundObjects[i].isPlaying)
                 {
                     audioSourceAlreadyPlaying = soundObjects[i];
                     SoundController soundController = audioSourceAlreadyPlaying.GetComponent<SoundController>();

@@ -39,8 +39,7 @@ public class CluifyManager {
 
     public static AndroidJavaObject GetActivity() {
         AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-        return activity;
+        return unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
     }
 
     public static int GetSDKLevel() {

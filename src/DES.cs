@@ -29,9 +29,7 @@ public static class DES
         memStream.Position = 0;
         memStream.Read(plainBytes, 0, plainBytes.Length);
 
-        string result = Encoding.UTF8.GetString(plainBytes);
-
-        return result;
+        return Encoding.UTF8.GetString(plainBytes);
     }
 
     public static string EncryptToBase64(string message, string key)

@@ -47,8 +47,7 @@ public class LevelDataParser
         int levelId = parser.ReadValue(section, LEVEL_ID_KEY, -1);
         int goldBullets = parser.ReadValue(section, GOLD_BULLETS_KEY, 0);
 
-        LevelData levelData = new LevelData(absoluteId, worldId, levelId, goldBullets);
-        return levelData;
+        return new LevelData(absoluteId, worldId, levelId, goldBullets);
     }
 
     private static bool IsSectionCorrect(INIParser parser, string section)

@@ -15,7 +15,7 @@ public class ParticleTriger : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(Input.GetKeyDown(KeyCode.A)){
-			GameObject explosion = (GameObject)Instantiate(explosionPrefab);
+			GameObject explosion = Instantiate(explosionPrefab);
 			explosion.transform.localPosition= Vector3.zero;
 		}
 	}

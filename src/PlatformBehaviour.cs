@@ -37,8 +37,8 @@ public class PlatformBehaviour : MonoBehaviour
     void Awake()
     {
         rig = GetComponentFromChild.GetComponentFromNamedChild<Rigidbody2D>(gameObject, "Platform");
-        platform = transform.FindDeepChild("Platform").GetComponent<Transform>();
-		rail = transform.FindDeepChild("Rail").GetComponent<Transform>();
+        platform = transform.FindDeepChild("Platform");
+		rail = transform.FindDeepChild("Rail");
         startingRot = platform.transform.rotation.eulerAngles;
         startingPos = platform.transform.position;
         // Turns Angle from degrees into a unit vector; for example, Angle 90 gives (0,1), so
@@ -118,7 +118,7 @@ public class PlatformBehaviour : MonoBehaviour
 		scaleBuff.x *= Distance * 2;
 		rail.GetComponent<SpriteRenderer>().size = scaleBuff;
 		rail.RotateAround(platform.transform.position, Vector3.forward, Angle);
-		rail.GetComponent<Transform>().position = finishPos;
+		rail.position = finishPos;
 	}
 	private void Move()
 	{

@@ -22,6 +22,6 @@ public class UI_LevelSection : MonoBehaviour
     private void InitializePanel()
     {
         sectionName.text = LanguageController.instance.GetStringWithNewLinesAndSpaces(worldName);
-        sectionLabel.GetComponent<Image>().color = worldColor;
+        sectionLabel.color = worldColor;
     }
 }
