@@ -191,47 +191,47 @@ public class AudioController : Singleton<AudioController>
             return null;
         }
 
-        AudioSource audioSourceAlreadyPlaying = Exist(name);
+        AudioSource audioSource = Exist(name);
         AudioClip clip = clips[name];
         
-        if (audioSourceAlreadyPlaying == null)
+        if (audioSource == null)
         {
             for (int i = 0; i < soundObjects.Count; i++)
             {
                 if (!soundObjects[i].isPlaying)
                 {
-                    audioSourceAlreadyPlaying = soundObjects[i];
-                    SoundController soundController = audioSourceAlreadyPlaying.GetComponent<SoundController>();
+                    audioSource = soundObjects[i];
+                    SoundController soundController = audioSource.GetComponent<SoundController>();
 
-                    audioSourceAlreadyPlaying.name = name;
+                    audioSource.name = name;
                     if (obj != null)
                     {
-                        audioSourceAlreadyPlaying.transform.SetParent(obj.transform);
+                        audioSource.transform.SetParent(obj.transform);
                     }
                     soundController.SetMultipleScenes(multipleScenes);
-                    audioSourceAlreadyPlaying.loop = loop;
-                    audioSourceAlreadyPlaying.clip = clip;
-                    audioSourceAlreadyPlaying.pitch = 1.0f;
+                    audioSource.loop = loop;
+                    audioSource.clip = clip;
+                    audioSource.pitch = 1.0f;
                     break;
                 }
             }
         }
 
-        if (audioSourceAlreadyPlaying != null && !audioSourceAlreadyPlaying.isPlaying)
+        if (audioSource != null && !audioSource.isPlaying)
         {
-            SoundController soundController = audioSourceAlreadyPlaying.GetComponent<SoundController>();
-            audioSourceAlreadyPlaying.name = name;
+            SoundController soundController = audioSource.GetComponent<SoundController>();
+            audioSource.name = name;
             if (obj != null)
             {
-                audioSourceAlreadyPlaying.transform.SetParent(obj.transform);
+                audioSource.transform.SetParent(obj.transform);
             }
             soundController.SetMultipleScenes(multipleScenes);
-            audioSourceAlreadyPlaying.loop = loop;
-            audioSourceAlreadyPlaying.clip = clip;
-            audioSourceAlreadyPlaying.Play();
+            audioSource.loop = loop;
+            audioSource.clip = clip;
+            audioSource.Play();
         }
 
-        return audioSourceAlreadyPlaying != null ? audioSourceAlreadyPlaying.gameObject : null;
+        return audioSource != null ? audioSource.gameObject : null;
     }
 
     public AudioSource Exist(string name)

@@ -290,8 +290,8 @@ public class GameController : MonoBehaviour {
     }
 
     private void DestroyAllBullets() {
-        BulletBehaviour[] bulletController = FindObjectsOfType<BulletBehaviour>();
-        foreach (BulletBehaviour bullet in bulletController) {
+        BulletBehaviour[] bullets = FindObjectsOfType<BulletBehaviour>();
+        foreach (BulletBehaviour bullet in bullets) {
             Destroy(bullet.gameObject);
         }
     }

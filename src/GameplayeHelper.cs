@@ -1,8 +1,8 @@
 public class GameplayeHelper {
 
     public static LevelData GetNextLevel(SinglePlayerGameData currentData) {
-        GameModeData modeDataManager = GameModeDataManager.instance.GetGameModeData(currentData.Mode);
-        return modeDataManager.GetLevel(currentData.LevelData.absoluteLevelId + 1);
+        GameModeData modeData = GameModeDataManager.instance.GetGameModeData(currentData.Mode);
+        return modeData.GetLevel(currentData.LevelData.absoluteLevelId + 1);
     }
 
     public static void InitializeGameData(GameMode mode, LevelData levelData) {

@@ -44,10 +44,10 @@ public class HostageController : MonoBehaviour {
     }
 
     private void OnBulletHit(Collider2D bulletCollider) {
-        Vector2 dir = bulletCollider.GetComponent<Rigidbody2D>().velocity.normalized * hitForce;
-        Vector2 pos = transform.InverseTransformPoint(bulletCollider.transform.position);
+        Vector2 hitForceVector = bulletCollider.GetComponent<Rigidbody2D>().velocity.normalized * hitForce;
+        Vector2 localPosition = transform.InverseTransformPoint(bulletCollider.transform.position);
         EnableRagdoll();
-        ragdoll.AddForceAtPosition(dir, pos);
+        ragdoll.AddForceAtPosition(hitForceVector, localPosition);
     }
 
     public void OnExplosion() {

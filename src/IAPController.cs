@@ -145,9 +145,9 @@ public class IAPController : MonoBehaviour, IStoreListener
         return PurchaseProcessingResult.Complete;
     }
 
-    public void OnPurchaseFailed(Product i, PurchaseFailureReason p)
+    public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
     {
-        Debug.Log("PurchaseFailed. Product: " + i.definition.storeSpecificId + " reason: "+ p);
+        Debug.Log("PurchaseFailed. Product: " + product.definition.storeSpecificId + " reason: "+ failureReason);
     }
 
     public void OnInitialized(IStoreController controller, IExtensionProvider extensions)

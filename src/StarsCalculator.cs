@@ -18,16 +18,16 @@ public class StarsCalculator
             return 3;
         }
 
-        int bulletsShot = levelData.AllBullets - levelData.goldBulletCount;
+        int normalBullets = levelData.AllBullets - levelData.goldBulletCount;
 
         // Procent pozostałych pocisków
-        float bulletsShotProc = (bulletsLeft / (float)bulletsShot) * 100;
-        if (bulletsShotProc >= 60f)
+        float bulletsLeftPercent = (bulletsLeft / (float)normalBullets) * 100;
+        if (bulletsLeftPercent >= 60f)
         {
             return 2;
         }
 
-        if (bulletsShotProc >= 30f)
+        if (bulletsLeftPercent >= 30f)
         {
             return 1;
         }

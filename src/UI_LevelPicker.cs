@@ -50,7 +50,7 @@ public class UI_LevelPicker : MonoBehaviour, IBackAction
     {
         selectedModeData = modeData;
         GameModeProgress progress = GameProgress.instance.GetProgress(modeData.GameMode);
-        int justPassedLvlId = progress.LastUnlockedLevel().absoluteLevelId; // last unlocked lvl id in this game variant
+        int lastUnlockedLvlId = progress.LastUnlockedLevel().absoluteLevelId; // last unlocked lvl id in this game variant
 
         foreach (WorldData world in modeData.GetWorlds())
         {
@@ -78,7 +78,7 @@ public class UI_LevelPicker : MonoBehaviour, IBackAction
                     lvlProgress.levelScore, 
                     lvlProgress.isLocked);
 
-                if (level.absoluteLevelId == justPassedLvlId)
+                if (level.absoluteLevelId == lastUnlockedLvlId)
                 {
                     lvltile.GetComponent<UI_LevelTile>().setAsNext();
                 }
