@@ -34,7 +34,7 @@ public class AdsController : Singleton<AdsController> {
     private string version = "";
     
     public bool InterstitialAdLoaded => AATKitBinding.HasAdForPlacement(interstitialPlacement);
-    public bool RewarededAdLoaded => AATKitBinding.HasAdForPlacement(rewardedPlacement);
+    public bool RewardedAdLoaded => AATKitBinding.HasAdForPlacement(rewardedPlacement);
     
     void Awake () {
         DontDestroyOnLoad(gameObject);
@@ -142,7 +142,7 @@ public class AdsController : Singleton<AdsController> {
     
     public void ShowRewardedAd()
     {
-        if (RewarededAdLoaded)
+        if (RewardedAdLoaded)
         {
             AATKitBinding.ShowPlacement(rewardedPlacement);
         }

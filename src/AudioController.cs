@@ -63,7 +63,7 @@ public class AudioController : Singleton<AudioController>
         userPreferences = UserPreferences.instance;
     }
 
-    public void SetMaxClipc(int count)
+    public void SetMaxClips(int count)
     {
         maxClipsAtOnce = count;
     }

@@ -4,11 +4,11 @@ public class BuyIap : MonoBehaviour {
 
     public void BuyIapRequest(string iapName) {
         AudioController.instance.Play("snd_button");
-        IAPController contoller = FindObjectOfType<IAPController>();
-        if (contoller == null) {
+        IAPController controller = FindObjectOfType<IAPController>();
+        if (controller == null) {
             Debug.Log("No IAP Controller");
             return;
         }
-        contoller.BuyProduct(iapName);
+        controller.BuyProduct(iapName);
     }
 }

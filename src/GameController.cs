@@ -29,7 +29,7 @@ public class GameController : MonoBehaviour {
 
     public void Awake() {
         RegisterActions();
-        InitialzieGameData();
+        InitializeGameData();
         InitializeBulletsCount();
         InitializeGameRoom();
         SpawnLevel();
@@ -43,7 +43,7 @@ public class GameController : MonoBehaviour {
         skinsSetter.SetEnemiesSkins(gameData.LevelData.worldId);
     }
 
-    private void InitialzieGameData() {
+    private void InitializeGameData() {
         if (Globals.instance.gameData.Mode.Equals(GameMode.Non)) {
             GameplayeHelper.InitializeGameData(GameMode.Standard, absoluteLevelID: 1);
         }

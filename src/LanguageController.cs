@@ -9,7 +9,7 @@ public class LanguageController : Singleton<LanguageController>
 
 	const string LANGUAGE_FILE_PREFIX = "Strings_";
 	const string LANGUAGE_KEY = "text";
-	const string LANGUAGE_DIRECTIORY = "Languages/";
+	const string LANGUAGE_DIRECTORY = "Languages/";
 
 	public string GetStringWithNewLines(string sectionName)
 	{
@@ -122,7 +122,7 @@ public class LanguageController : Singleton<LanguageController>
 	TextAsset GetCurrentLanguageTextAsset()
 	{
 		string currentFileName = GetCurrentLanguageFileName();
-		return Resources.Load<TextAsset>(LANGUAGE_DIRECTIORY + currentFileName);
+		return Resources.Load<TextAsset>(LANGUAGE_DIRECTORY + currentFileName);
 	}
 
 	string GetCurrentLanguageFileName()

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class LevelDataParser
 {
-    const string DEFAULT_SECION_KEY = "Level_";
+    const string DEFAULT_SECTION_KEY = "Level_";
 
     const string WORLD_ID_KEY = "worldId";
     const string LEVEL_ID_KEY = "levelId";
@@ -22,7 +22,7 @@ public class LevelDataParser
         //find all levels in file
         while(true)
         {
-            string sectionKey = DEFAULT_SECION_KEY + absoluteId;
+            string sectionKey = DEFAULT_SECTION_KEY + absoluteId;
 
             if (!parser.IsSectionExists(sectionKey)) break;
             if (!IsSectionCorrect(parser, sectionKey))

@@ -33,7 +33,7 @@ public class MoneyPanelController : MonoBehaviour
     {
         AudioController.instance.Play("snd_button");
 
-        UI_IAPPanel.CrateIAPPanel();
+        UI_IAPPanel.CreateIAPPanel();
     }
 
     public void UpdateMoneyIndicator()

@@ -10,13 +10,13 @@ public class RODOPrivacyMenu : MonoBehaviour, IBackAction, IOnEndAnimation
     Animator anim;
     Globals globals;
     AudioController audio;
-    UserPreferences userPrefernces;
+    UserPreferences userPreferences;
 
     public void Awake()
     {
         anim = GetComponent<Animator>();
         globals = Globals.instance;
-        userPrefernces = UserPreferences.instance;
+        userPreferences = UserPreferences.instance;
         audio = AudioController.instance;
 
         BackManager.instance.RegisterObject(this);

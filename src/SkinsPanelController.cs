@@ -106,7 +106,7 @@ public class SkinsPanelController : MonoBehaviour,IBackAction
 		}
 		else
 		{
-			UI_IAPPanel.CrateIAPPanel();
+			UI_IAPPanel.CreateIAPPanel();
 		}
 
 		

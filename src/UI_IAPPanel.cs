@@ -16,7 +16,7 @@ public class UI_IAPPanel : MonoBehaviour, IBackAction
         BackManager.instance.RegisterObject(this);
     }
 
-    public static UI_IAPPanel CrateIAPPanel()
+    public static UI_IAPPanel CreateIAPPanel()
     {
         UI_IAPPanel panel = FindObjectOfType<UI_IAPPanel>();
         if (panel == null)

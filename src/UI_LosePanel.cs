@@ -32,7 +32,7 @@ public class UI_LosePanel : MonoBehaviour
         }
         else
         {
-            UI_IAPPanel.CrateIAPPanel();
+            UI_IAPPanel.CreateIAPPanel();
         }
     }
 

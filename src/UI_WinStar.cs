@@ -61,8 +61,8 @@ public class UI_WinStar : MonoBehaviour
 
     void UpdateAnimation(float value)
     {
-        starTransform.anchoredPosition = new Vector2(Mathf.Lerp(hidePosition.x, visiblePosition.x, value), EaseFuncion(hidePosition.y, visiblePosition.y, value));
-        starTransform.localScale = Vector2.one *  EaseFuncion(hideScale, visibleScale, value) ;
+        starTransform.anchoredPosition = new Vector2(Mathf.Lerp(hidePosition.x, visiblePosition.x, value), EaseFunction(hidePosition.y, visiblePosition.y, value));
+        starTransform.localScale = Vector2.one *  EaseFunction(hideScale, visibleScale, value) ;
 
         if(value == 1)
         {
@@ -70,7 +70,7 @@ public class UI_WinStar : MonoBehaviour
         }
     }
 
-    float EaseFuncion(float start, float end, float value)
+    float EaseFunction(float start, float end, float value)
     {
         end -= start;
         return end * value * value * value * value + start;
